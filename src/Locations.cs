@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Locations : MonoBehaviour
+{
+    public enum LocationsTypes
+    {
+        Castle
+    }
+}

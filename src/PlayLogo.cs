@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayLogo : MonoBehaviour
+{
+	public void ChangeToBakedLogo()
+	{
+		transform.parent.gameObject.SetActive(false);
+		// LogoController must sit outside this parent; FindObjectOfType skips inactive objects.
+		FindObjectOfType<LogoController>().ChangeToBigFish();
+	}
+}

@@ -1,0 +1,236 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.Purchasing.Security;
+
+public class Purchaser : MonoBehaviour, IStoreListener
+{
+    // Unity IAP objects 
+    private static IStoreController m_StoreController;
+    private static IExtensionProvider m_StoreExtensionProvider;
+
+    // Product identifiers for all products capable of being purchased. Define these identifiers 
+    // also on each platform's publisher dashboard (iTunes Connect, Google Play Developer Console, etc.)
+
+    // General product identifiers for the consumable and non-consumable products.
+    // Use these handles in the code to reference which product to purchase. Also use these values 
+    // when defining the Product Identifiers on the store.
+    public static string kProductIDNoCooldownOnSpells = "pl.taldario.hoteldracula.nocooldown";
+    public static string kProductIDpackage1 = "pl.taldario.hoteldracula.10000gold";
+    public static string kProductIDpackage2 = "pl.taldario.hoteldracula.20000gold";
+    public static string kProductIDpackage3 = "pl.taldario.hoteldracula.50000gold";
+
+    void Start()
+    {
+        // If we haven't set up the Unity Purchasing reference
+        if (m_StoreController == null)
+        {
+            // Begin to configure our connection to Purchasing
+            InitializePurchasing();
+        }
+    }
+
+    public void InitializePurchasing()
+    {
+        // If we have already connected to Purchasing ...
+        if (IsInitialized())
+        {
+            // ... we are done here.
+            return;
+        }
+
+        // Create a builder, first passing in a suite of Unity provided stores.
+        var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+
+        // Add each product to sell / restore by way of its identifier.
+        builder.AddProduct(kProductIDNoCooldownOnSpells, ProductType.NonConsumable);
+        builder.AddProduct(kProductIDpackage1, ProductType.Consumable);
+        builder.AddProduct(kProductIDpackage2, ProductType.Consumable);
+        builder.AddProduct(kProductIDpackage3, ProductType.Consumable);
+
+        // Kick off the remainder of the set-up with an asynchrounous call, passing the configuration 
+        // and this class' instance. Expect a response either in OnInitialized or OnInitializeFailed.
+        UnityPurchasing.Initialize(this, builder);
+    }
+
+     public static string GetPrice(string id)
+     {
+         if (m_StoreController != null)
+         {
+             try
+             {
+                 Product p = m_StoreController.products.WithID(id);
+
+                 return p.metadata.localizedPrice.ToString();
+             }
+             catch (Exception e)
+             {
+                 Debug.Log(e.Message);
+                 return "N/A";
+             }
+         }
+         else
+         {
+             return "N/A";
+         }
+     }
+
+    private bool IsInitialized()
+    {
+        // Only say we are initialized if both the Purchasing references are set.
+        return (m_StoreController != null && m_StoreExtensionProvider != null);
+    }
+
+
+    public void BuyNoCooldown()
+    {
+        BuyProductID(kProductIDNoCooldownOnSpells);
+    }
+
+    public void BuyPackage10000Gold()
+    {
+        BuyProductID(kProductIDpackage1);
+    }
+
+    public void BuyPackage20000Gold()
+    {
+        BuyProductID(kProductIDpackage2);
+    }
+
+    public void BuyPackage50000Gold()
+    {
+        BuyProductID(kProductIDpackage3);
+    }
+
+    //Prubuje zakupic item a jesli nie ma jy w bazie to wysyla blad i pisze o nim w logach
+    void BuyProductID(string productId)
+    {
+        // If Purchasing has been initialized ...
+        if (IsInitialized())
+        {
+            // ... look up the Product reference with the general product identifier and the Purchasing 
+            // system's products collection.
+            Product product = m_StoreController.products.WithID(productId);
+
+            // If the look up found a product for this device's store and that product is ready to be sold ... 
+            if (product != null && product.availableToPurchase)
+            {
+                Debug.Log(string.Format("Purchasing product asychronously: '{0}'", product.definition.id));// ... buy the product. Expect a response either through ProcessPurchase or OnPurchaseFailed asynchronously.
+                m_StoreController.InitiatePurchase(product);
+            }
+            // Otherwise ...
+            else
+            {
+                // ... report the product look-up failure situation  
+                Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+            }
+        }
+        // Otherwise ...
+        else
+        {
+            // ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or 
+            // retrying initiailization.
+            Debug.Log("BuyProductID FAIL. Not initialized.");
+        }
+    }
+
+    // Restore purchases previously made by this customer. Some platforms automatically restore purchases, like Google. 
+    // Apple currently requires explicit purchase restoration for IAP, conditionally displaying a password prompt.
+    public void RestorePurchases()
+    {
+        // If Purchasing has not yet been set up ...
+        if (!IsInitialized())
+        {
+            // ... report the situation and stop restoring. Consider either waiting longer, or retrying initialization.
+            Debug.Log("RestorePurchases FAIL. Not initialized.");
+            return;
+        }
+
+        // If we are running on an Apple device ... 
+        if (Application.platform == RuntimePlatform.IPhonePlayer ||
+            Application.platform == RuntimePlatform.OSXPlayer)
+        {
+            // ... begin restoring purchases
+            Debug.Log("RestorePurchases started ...");
+
+            // Fetch the Apple store-specific subsystem.
+            var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
+            // Begin the asynchronous process of restoring purchases. Expect a confirmation response in 
+            // the Action<bool> below, and ProcessPurchase if there are previously purchased products to restore.
+            apple.RestoreTransactions((result) => {
+                // The first phase of restoration. If no more responses are received on ProcessPurchase then 
+                // no purchases are available to be restored.
+                Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+            });
+        }
+        // Otherwise ...
+        else
+        {
+            // We are not running on an Apple device. No work is necessary to restore purchases.
+            Debug.Log("RestorePurchases FAIL. Not supported on this platform. Current = " + Application.platform);
+        }
+    }
+
+
+    //  
+    // --- IStoreListener
+    //
+
+    public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+    {
+        // Purchasing has succeeded initializing. Collect our Purchasing references.
+        Debug.Log("OnInitialized: PASS");
+
+        // Overall Purchasing system, configured with products for this application.
+        m_StoreController = controller;
+        // Store specific subsystem, for accessing device-specific store features.
+        m_StoreExtensionProvider = extensions;
+    }
+
+
+    public void OnInitializeFailed(InitializationFailureReason error)
+    {
+        // Purchasing set-up has not succeeded. Check error for reason. Consider sharing this reason with the user.
+        Debug.Log("OnInitializeFailed InitializationFailureReason:" + error);
+    }
+
+
+    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
+    {
+        // The no-cooldown upgrade has been purchased by this user.
+        if (String.Equals(args.purchasedProduct.definition.id, kProductIDNoCooldownOnSpells, StringComparison.Ordinal))
+        {
+            Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            UserSettings.Instance.BuyMicropayment(MicropaymentsButton.StoreItem.NoCooldown);
+        }
+        // Or ... one of the gold packages has been purchased by this user.
+        else if (String.Equals(args.purchasedProduct.definition.id, kProductIDpackage1, StringComparison.Ordinal))
+        {
+            Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            UserSettings.Instance.BuyMicropayment(MicropaymentsButton.StoreItem.Tier10k);
+        }
+        else if (String.Equals(args.purchasedProduct.definition.id, kProductIDpackage2, StringComparison.Ordinal))
+        {
+            Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            UserSettings.Instance.BuyMicropayment(MicropaymentsButton.StoreItem.Tier20k);
+        }
+        else if (String.Equals(args.purchasedProduct.definition.id, kProductIDpackage3, StringComparison.Ordinal))
+        {
+            Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            UserSettings.Instance.BuyMicropayment(MicropaymentsButton.StoreItem.Tier50k);
+        }
+
+        // Return a flag indicating whether this product has completely been received, or if the application needs 
+        // to be reminded of this purchase at next app launch. Is useful when saving purchased products to the cloud, 
+        // and when that save is delayed.
+        return PurchaseProcessingResult.Complete;
+    }
+
+
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+    {
+        // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
+        // this reason with the user to guide their troubleshooting actions.
+        Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
+    }
+}
