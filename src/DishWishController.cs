@@ -265,7 +265,7 @@ public class DishWishController: MonoBehaviour
 
     // 799 is only a marker for a room wish; a race that is neither human nor vampire keeps the raw
     // roll, which must still be a valid index.
-    if ( number>600&&guestController.GuestType==GuestController.GuestTypes.NormalRoom&&CanGoToHotel() )
+    if ( number>600&&guestController.GuestType==GuestController.GuestTypes.Wanted&&CanGoToHotel() )
     {
       number=799;
       guestController.GuestNeed=GuestController.NeedTypes.Hotel;

@@ -22,7 +22,7 @@ public class Information
     {
         try
         {
-            string decryptedData = SaveLoad.Load(name);
+            string decryptedData = SaveLoad.Load(Secure.HashKey(name));
 
             if (decryptedData.Equals(string.Empty) || decryptedData == null)
                 return null;
@@ -45,6 +45,6 @@ public class Information
 
     public static bool HasInformation(string name)
     {
-        return SaveLoad.HasKey(name);
+        return SaveLoad.HasKey(Secure.HashKey(name));
     }
 }

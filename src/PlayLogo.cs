@@ -6,6 +6,6 @@ public class PlayLogo : MonoBehaviour
 	{
 		transform.parent.gameObject.SetActive(false);
 		// LogoController must sit outside this parent; FindObjectOfType skips inactive objects.
-		FindObjectOfType<LogoController>().ChangeToBigFish();
+		FindObjectOfType<LogoController>().ChangeToBakedLogo();
 	}
 }

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>One builder for each scene the scripts load.</summary>
+public static partial class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("Logo", Logo);
+    }
+
+    /// <summary>Every scene that loads another holds a LevelManager whose prefab carries a LevelProvider.</summary>
+    private static LevelManager LevelManager()
+    {
+        LevelManager manager = SceneKit.Add<LevelManager>("LevelManager");
+        manager.levelProvider = Engine.MakePrefab(SceneKit.Object("LevelProvider"));
+        manager.levelProvider.AddComponent<LevelProvider>();
+        return manager;
+    }
+}

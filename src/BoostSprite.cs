@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BoostSprite
+{
+    public BoostButton.BoostType TypeOfBoost;
+    public Sprite Sprt;
+}

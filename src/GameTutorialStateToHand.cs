@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GameTutorialStateToHand
+{
+    public TutorialPlayController.TutorialState state;
+    public GameObject handPlace;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public struct Painting
+{
+    public Sprite Sprite;
+    public int Counter;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SpellBackground
+{
+    public int levelOfSpell;
+    public Sprite background;
+}

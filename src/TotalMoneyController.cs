@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the saved wallet (UserSettings.Money) in the main menu.
+/// </summary>
+public class TotalMoneyController : MonoBehaviour
+{
+    private static TotalMoneyController _Instance;
+    public static TotalMoneyController Instance
+    {
+        get
+        {
+            if (_Instance == null)
+            {
+                _Instance = FindObjectOfType<TotalMoneyController>();
+            }
+            return _Instance;
+        }
+    }
+
+    [SerializeField]
+    private Text moneyText;
+
+    void Awake()
+    {
+        _Instance = this;
+        if (moneyText == null)
+        {
+            moneyText = GetComponent<Text>();
+        }
+    }
+
+    void OnEnable()
+    {
+        MicropaymentsConfirmationController.onMicroBought += RefreshData;
+    }
+
+    void OnDisable()
+    {
+        MicropaymentsConfirmationController.onMicroBought -= RefreshData;
+    }
+
+    void Start()
+    {
+        RefreshData();
+    }
+
+    public void RefreshData()
+    {
+        if (moneyText != null && UserSettings.Instance != null)
+        {
+            moneyText.text = UserSettings.Instance.Money.ToString();
+        }
+    }
+}

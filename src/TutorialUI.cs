@@ -1,0 +1,169 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Leads the shop tutorial of the second game: close the spells window, buy the NextToDoor item,
+/// confirm the purchase and start the round. Each step pauses the game and shows the hand and a
+/// translated hint; the play button ends it, and reaching PlayGame marks it done in UITutorial.
+/// </summary>
+public class TutorialUI : MonoBehaviour
+{
+    private static bool isActive = false;
+    private static TutorialUI current;
+
+    public static bool IsActive
+    {
+        get
+        {
+            return isActive;
+        }
+    }
+
+    TutorialUIState currentState;
+    /// <summary>
+    /// One hand place per TutorialUIState, in the enum's order.
+    /// </summary>
+    public List<GameObject> handPlaces;
+    public GameObject spellsWindow;
+
+    GameObject Hand;
+    GameObject Description;
+
+    private void OnEnable()
+    {
+        PlayButton.onPlayButtonClick += EndTutorial;
+    }
+
+    private void OnDisable()
+    {
+        PlayButton.onPlayButtonClick -= EndTutorial;
+    }
+
+    void Awake()
+    {
+        Hand = transform.Find("Hand").gameObject;
+        Description = transform.Find("Description").gameObject;
+        current = this;
+        isActive = Gameplay.Instance.SecondGame && Gameplay.Instance.EnableUITutorial;
+    }
+
+    void Start()
+    {
+        if (isActive)
+        {
+            if (spellsWindow != null)
+            {
+                spellsWindow.SetActive(true);
+            }
+            ChangeState(TutorialUIState.ExitSpell);
+        }
+        else
+        {
+            Hand.SetActive(false);
+            HideTextDescription();
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (current == this)
+        {
+            isActive = false;
+        }
+    }
+
+    public TutorialUIState GetTutorialState()
+    {
+        return currentState;
+    }
+
+    /// <summary>
+    /// Moves to the next member of TutorialUIState, so the enum order is the step order.
+    /// </summary>
+    public void ChangeState()
+    {
+        ChangeState((TutorialUIState)(currentState + 1));
+    }
+
+    public void ChangeState(TutorialUIState state)
+    {
+        Gameplay.Instance.TutorialPause();
+        currentState = state;
+        ShowTutorialHand();
+        ShowDescription();
+    }
+
+    void ShowDescription()
+    {
+        switch (currentState)
+        {
+            case TutorialUIState.ExitSpell:
+                ShowTextDescription("tutorial-spellsWindow");
+                break;
+            case TutorialUIState.BuyItem:
+                ShowTextDescription("tutorial-buyItem");
+                break;
+            case TutorialUIState.ConfirmItem:
+                ShowTextDescription("tutorial-confirmItem");
+                break;
+            case TutorialUIState.PlayGame:
+                ShowTextDescription("tutorial-playGame");
+                break;
+            default:
+                HideTextDescription();
+                break;
+        }
+    }
+
+    void ShowTutorialHand()
+    {
+        int index = (int)currentState;
+        if (handPlaces != null && index < handPlaces.Count && handPlaces[index] != null)
+        {
+            Hand.transform.localPosition = handPlaces[index].transform.localPosition;
+        }
+        Hand.SetActive(true);
+    }
+
+    /// <summary>
+    /// Runs on every play button click; only a tutorial that reached PlayGame is stored as done.
+    /// </summary>
+    void EndTutorial()
+    {
+        if (!isActive)
+        {
+            return;
+        }
+
+        if (currentState.Equals(TutorialUIState.PlayGame))
+        {
+            UserSettings.Instance.UITutorial = 1;
+        }
+
+        isActive = false;
+        Hand.SetActive(false);
+        HideTextDescription();
+        Gameplay.Instance.RestoreTimeScale();
+    }
+
+    public void HideTextDescription()
+    {
+        Description.SetActive(false);
+    }
+
+    void ShowTextDescription(string textID)
+    {
+        GameObject go = Description.transform.GetChild(0).gameObject;
+        go.GetComponent<TranslatedText>().textID = textID;
+        go.GetComponent<TranslatedText>().ChangeText();
+        Description.SetActive(true);
+    }
+
+    /// <summary>
+    /// Member order is the step order used by ChangeState().
+    /// </summary>
+    public enum TutorialUIState
+    {
+        ExitSpell, BuyItem, ConfirmItem, PlayGame
+    }
+}
