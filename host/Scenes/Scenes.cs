@@ -6,6 +6,17 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Logo", Logo);
+        Engine.RegisterScene("LoadingScene", LoadingScene);
+        Engine.RegisterScene("Intro", Intro);
+        Engine.RegisterScene("MainMenu", MainMenu);
+        Engine.RegisterScene("Achievements", Achievements);
+        for (int level = 1; level <= 4; level++)
+        {
+            int number = level;
+            Engine.RegisterScene("Level" + number, () => Level(number));
+        }
+        Engine.RegisterScene("KettleGame", KettleGame);
+        Engine.RegisterScene("MemoGame", MemoGame);
     }
 
     /// <summary>Every scene that loads another holds a LevelManager whose prefab carries a LevelProvider.</summary>

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+    private static void Achievements()
+    {
+        SceneKit.MainCamera();
+        LevelManager();
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>Every achievement the code counts, with its threshold and prize (the editor's assets).</summary>
+    private static readonly (string name, int minimum, int prize)[] AchievementAssets =
+    {
+        ("BuyAnyMicropayment", 1, 500), ("CollectXMoney", 10000, 1000), ("CollectXMoneyInTips", 1000, 500),
+        ("SpendXMoneyOnFurnitures", 5000, 1000), ("UseBoostXTimes", 10, 500),
+        ("CatchTheBomb", 1, 100), ("KettleGameXPoints", 50, 500), ("PlayKettleXTimes", 10, 500),
+        ("PlayMemoXTimes", 10, 500), ("TapRat", 1, 100),
+        ("EndGameWithPopularity", 1, 500), ("EndTutorial", 1, 500), ("NightModeXTimes", 10, 500),
+        ("PlayLevel1XTimes", 10, 500), ("PlayLevel2XTimes", 10, 500), ("PlayLevel3XTimes", 10, 500), ("PlayLevel4XTimes", 10, 500),
+        ("ExpelXUnwantedGuests", 10, 500), ("GiveXDiners", 50, 500), ("RentRoomXTimes", 20, 500),
+        ("ScaryLunaticsXTimes", 10, 500), ("ScaryVampiresXTimes", 10, 500), ("ServeXGuests", 50, 500),
+        ("ServeXHumans", 50, 500), ("ServeXVampires", 50, 500), ("ThrowTrashXTimes", 20, 500),
+        ("FirstRoom", 1, 200), ("FirstTable", 1, 200), ("UnlockAllLevels", 1, 5000),
+        ("UseSpellXTimes", 10, 500), ("UseSpellsXTimes", 10, 500), ("UseDraculaSpellXTimes", 5, 500),
+        ("UseGoodMoodSpellXTimes", 5, 500), ("UseRecyclingSpellXTimes", 5, 500), ("UseShoesSpellXTimes", 5, 500),
+        ("AllTablesLevel1", 1, 500), ("AllTablesLevel2", 1, 500), ("AllTablesLevel3", 1, 500), ("AllTablesLevel4", 1, 500),
+        ("AllRoomsLevel1", 1, 500), ("AllRoomsLevel2", 1, 500), ("AllRoomsLevel3", 1, 500), ("AllRoomsLevel4", 1, 500),
+    };
+
+    /// <summary>The objects every scene with the game's settings holds: UserSettings, AchievementsController, LanguageController.</summary>
+    private static void Settings()
+    {
+        SceneKit.Add<UserSettings>("UserSettings");
+        AchievementsController achievements = SceneKit.Add<AchievementsController>("AchievementsController");
+        achievements.achievements = new List<AchievementInformation>();
+        foreach ((string name, int minimum, int prize) in AchievementAssets)
+        {
+            achievements.achievements.Add(new AchievementInformation { name = name, MinimumValueToGainAchievement = minimum, AchievementPrize = prize });
+        }
+        SceneKit.Add<LanguageController>("LanguageController");
+    }
+}
