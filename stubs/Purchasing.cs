@@ -158,10 +158,3 @@ namespace UnityEngine.Purchasing.Security
     {
     }
 }
-
-namespace UnityEngine.SocialPlatforms.Impl
-{
-    internal static class NamespaceMarker
-    {
-    }
-}

@@ -209,3 +209,10 @@ namespace UnityEngine
         public int order { get; set; }
     }
 }
+
+namespace UnityEngine.SocialPlatforms.Impl
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
