@@ -84,9 +84,10 @@ public static class Player
         Button button = target.GetComponent<Button>();
         if (button != null && button.interactable && button.isActiveAndEnabled)
         {
-            button.onClick.Invoke();
+            Engine.Step(() => button.onClick.Invoke());
+            return true;
         }
-        else if (!(Engine.SendMessage(target, "OnMouseDown") | Engine.SendMessage(target, "OnMouseUp")))
+        if (!(Engine.SendMessage(target, "OnMouseDown") | Engine.SendMessage(target, "OnMouseUp")))
         {
             Collider collider = target.GetComponent<Collider>();
             Vector3 point = collider != null ? collider.transform.position + collider.center : target.transform.position;

@@ -3,13 +3,10 @@ using UnityEngine;
 public class DraculaSoundController : MonoBehaviour
 {
     public AudioClip particleSound;
+    public AudioSource source;
 
     public void ParticleSound()
     {
-        AudioSource source = GetComponent<AudioSource>();
-        if (source != null && particleSound != null)
-        {
-            source.PlayOneShot(particleSound);
-        }
+        source.PlayOneShot(particleSound);
     }
 }

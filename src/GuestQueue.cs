@@ -264,8 +264,6 @@ public class GuestQueue : MonoBehaviour
                             if (Gameplay.Instance.GameOver)
                             {
                                 Gameplay.Instance.GameOver = true;
-
-                                GameOverWindow.Instance.ShowWindow();
                             }
                         }
                     }
@@ -316,8 +314,6 @@ public class GuestQueue : MonoBehaviour
                             if (Gameplay.Instance.GameOver)
                             {
                                 Gameplay.Instance.GameOver = true;
-
-                                GameOverWindow.Instance.ShowWindow();
                             }
                         }
                     }

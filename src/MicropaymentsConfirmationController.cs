@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Asks before buying a micropayment. Store products go through Purchaser, whose success path is
 /// Purchaser.ProcessPurchase; NoAds and Prize are paid in coins through UserSettings directly.
+/// After either, onMicroBought lets the buttons, spells and wallet refresh.
 /// </summary>
 public class MicropaymentsConfirmationController : MonoBehaviour
 {
@@ -24,41 +25,7 @@ public class MicropaymentsConfirmationController : MonoBehaviour
 
     public void ButtonYes()
     {
-        switch (item)
-        {
-            case MicropaymentsButton.StoreItem.NoCooldown:
-            case MicropaymentsButton.StoreItem.Tier10k:
-            case MicropaymentsButton.StoreItem.Tier20k:
-            case MicropaymentsButton.StoreItem.Tier50k:
-                BuyInStore();
-                break;
-            case MicropaymentsButton.StoreItem.NoAds:
-            case MicropaymentsButton.StoreItem.Prize:
-                UserSettings.Instance.BuyMicropayment(item);
-                if (IsOwned(item) && onMicroBought != null)
-                {
-                    onMicroBought();
-                }
-                break;
-        }
-
-        HideWindow();
-    }
-
-    public void ButtonNo()
-    {
-        HideWindow();
-    }
-
-    private void BuyInStore()
-    {
         Purchaser purchaser = FindObjectOfType<Purchaser>();
-        if (purchaser == null)
-        {
-            Debug.Log("No Purchaser in the scene: " + item);
-            return;
-        }
-
         switch (item)
         {
             case MicropaymentsButton.StoreItem.NoCooldown:
@@ -73,19 +40,21 @@ public class MicropaymentsConfirmationController : MonoBehaviour
             case MicropaymentsButton.StoreItem.Tier50k:
                 purchaser.BuyPackage50000Gold();
                 break;
+            case MicropaymentsButton.StoreItem.NoAds:
+            case MicropaymentsButton.StoreItem.Prize:
+                UserSettings.Instance.BuyMicropayment(item);
+                break;
         }
+
+        if (onMicroBought != null)
+        {
+            onMicroBought();
+        }
+        HideWindow();
     }
 
-    private static bool IsOwned(MicropaymentsButton.StoreItem storeItem)
+    public void ButtonNo()
     {
-        if (storeItem == MicropaymentsButton.StoreItem.NoAds)
-        {
-            return UserSettings.Instance.NoAds;
-        }
-        if (storeItem == MicropaymentsButton.StoreItem.Prize)
-        {
-            return UserSettings.Instance.AllPrizes;
-        }
-        return false;
+        HideWindow();
     }
 }

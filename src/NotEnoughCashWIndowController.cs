@@ -1,17 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The window offering micropayments when the player is short of money.
+/// The window offering micropayments when the player is short of money. It sits on its canvas,
+/// which stays active so FindObjectOfType finds it, and shows or hides the window, its first child.
 /// </summary>
 public class NotEnoughCashWIndowController : MonoBehaviour
 {
     public void ShowWindow()
     {
-        gameObject.SetActive(true);
+        transform.GetChild(0).gameObject.SetActive(true);
     }
 
     public void HideWindow()
     {
-        gameObject.SetActive(false);
+        transform.GetChild(0).gameObject.SetActive(false);
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The minigame's start button: its click starts the round and the button goes away.
+/// </summary>
 public class StartMinigameButton : MonoBehaviour
 {
     public static event Action onStartMinigame;
@@ -11,5 +14,7 @@ public class StartMinigameButton : MonoBehaviour
         {
             onStartMinigame();
         }
+
+        gameObject.SetActive(false);
     }
 }

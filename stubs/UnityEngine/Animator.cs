@@ -102,6 +102,14 @@ namespace UnityEngine
 
         public string CurrentStateName { get { return current?.name; } }
 
+        private void OnDisable()
+        {
+            current = null;
+            timeInState = 0f;
+            bools.Clear();
+            triggers.Clear();
+        }
+
         public void SetTrigger(string name) { triggers.Add(name); }
         public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool value) { bools[name] = value; }
@@ -171,15 +179,31 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The legacy Animation component: keeps whether it was played.</summary>
+    /// <summary>The legacy Animation component: plays its clip's length once and fires the clip's events on its object.</summary>
     public class Animation : Behaviour
     {
+        public float length = 1f;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+        private float time;
+
         public bool isPlaying { get; private set; }
 
         public bool Play()
         {
             isPlaying = true;
+            time = 0f;
             return true;
+        }
+
+        internal void Tick()
+        {
+            if (!isPlaying) return;
+            float before = time;
+            time += Time.deltaTime;
+            bool end = time >= length;
+            foreach (AnimationEvent e in events.ToList())
+                if (e.time >= before && (e.time < time || end)) Engine.SendMessage(gameObject, e.functionName);
+            if (end) isPlaying = false;
         }
     }
 }

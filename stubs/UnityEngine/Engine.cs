@@ -47,9 +47,11 @@ namespace UnityEngine
             sceneBuilders[name] = builder;
         }
 
-        /// <summary>Forgets every object and timer, and reloads PlayerPrefs from its file: a fresh start of the player.</summary>
+        /// <summary>Destroys every object (as quitting does), forgets every timer, and reloads PlayerPrefs from its file: a fresh start of the player.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToList())
+                if (go.transform.parent == null) DestroyNow(go);
             objects = new List<GameObject>();
             destroyQueue = new List<Object>();
             coroutines = new List<Coroutine>();
@@ -124,7 +126,8 @@ namespace UnityEngine
 
         // ---- the frame ----
 
-        public static void Step()
+        /// <summary>Runs one frame; the UI's input (a button's click) is handled after Start, before Update, as the event system does.</summary>
+        public static void Step(Action uiInput = null)
         {
             FrameCount++;
             Time.Advance(FrameLength);
@@ -135,11 +138,14 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
+            if (uiInput != null) Guard(uiInput);
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update");
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "FixedUpdate");
             foreach (Animator a in FindAll<Animator>().ToList())
+                if (a.isActiveAndEnabled) Guard(a.Tick);
+            foreach (Animation a in FindAll<Animation>().ToList())
                 if (a.isActiveAndEnabled) Guard(a.Tick);
             FrameUpdated?.Invoke();
             RunInvocations();
