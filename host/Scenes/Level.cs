@@ -60,6 +60,7 @@ public static partial class Scenes
         LevelWorldParts world = LevelWorld(number, reference, hud);
         LevelShop(reference, hud, world);
         LevelSpells(reference, hud);
+        LevelTutorial(number, reference, hud, world);
 
         queue.guestWaitingPositions = world.QueuePositions;
         queue.Stages = LevelStages(number, world);
@@ -77,6 +78,9 @@ public static partial class Scenes
         lightMaps.lightmapDay = SceneKit.Art<Texture2D>("LightmapDay");
         lightMaps.lightmapNight = SceneKit.Art<Texture2D>("LightmapNight");
     }
+
+    /// <summary>Level1's tutorials: TutorialPlayController and TutorialUI with their hands and hints.</summary>
+    static partial void LevelTutorial(int number, ReferenceController reference, Transform hud, LevelWorldParts world);
 
     /// <summary>Two stages, day and night, each of seven guests: entry 0 is a human (the first tutorial's guest),
     /// entry 1 a human (the tutorial's hotel guest), entry 6 a vampire by day and a lunatic by night (the second
