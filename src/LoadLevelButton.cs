@@ -136,9 +136,8 @@ public class LoadLevelButton : MonoBehaviour
         // fillAmount keeps its scene value.
         if (prevLevel != null && !prevLevel.AllTablesAndDoorsWasBought() && FillRate != null)
         {
-            // Doors and tables are added together, with tables counted out of seven; for example,
-            // 3 tables give 3/7 ≈ 0.43 on top of the door term.
-            float f = prevLevel.CheckItemLevel(ItemController.ItemType.Door) + prevLevel.UnlockedTables() / 7f;
+            // Five doors and two tables make seven steps; for example, 3 doors and 1 table give 4/7.
+            float f = (prevLevel.CheckItemLevel(ItemController.ItemType.Door) + prevLevel.UnlockedTables()) / 7f;
             FillRate.fillAmount = f;
         }
     }

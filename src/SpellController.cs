@@ -78,7 +78,6 @@ public class SpellController : MonoBehaviour
 
     void Start()
     {
-        DontDestroyOnLoad(gameObject);
     }
 
 

@@ -18,10 +18,7 @@ public class SpellDetailButton : MonoBehaviour
 
     public void UpdateSpellLevel()
     {
-        if (levelText != null && SpellController.Instance != null)
-        {
-            levelText.text = SpellController.Instance.GetSpellLevel(TypeOfSpell).ToString();
-        }
+        levelText.text = SpellController.Instance.GetSpellLevel(TypeOfSpell).ToString();
     }
 
     public void OnClick()

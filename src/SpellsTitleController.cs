@@ -33,19 +33,9 @@ public class SpellsTitleController : MonoBehaviour
     public void SetImageAndTitleOfSpell(SpellController.SpellType spellType)
     {
         Spell spell = SpellController.Instance.GetSpell(spellType);
-        if (spell == null)
-        {
-            return;
-        }
 
         // Child 0 of a spell button is its icon (Spell.SetFullColor).
-        if (spellImage != null)
-        {
-            spellImage.sprite = spell.transform.GetChild(0).GetComponent<Image>().sprite;
-        }
-        if (spellTitle != null)
-        {
-            spellTitle.text = spell.SpellTitle;
-        }
+        spellImage.sprite = spell.transform.GetChild(0).GetComponent<Image>().sprite;
+        spellTitle.text = spell.SpellTitle;
     }
 }

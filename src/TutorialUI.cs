@@ -4,12 +4,12 @@ using UnityEngine;
 /// <summary>
 /// Leads the shop tutorial of the second game: close the spells window, buy the NextToDoor item,
 /// confirm the purchase and start the round. Each step pauses the game and shows the hand and a
-/// translated hint; the play button ends it, and reaching PlayGame marks it done in UITutorial.
+/// translated hint; the play button ends it (the round's start restores the time scale), and
+/// reaching PlayGame marks it done in UITutorial.
 /// </summary>
 public class TutorialUI : MonoBehaviour
 {
     private static bool isActive = false;
-    private static TutorialUI current;
 
     public static bool IsActive
     {
@@ -43,7 +43,6 @@ public class TutorialUI : MonoBehaviour
     {
         Hand = transform.Find("Hand").gameObject;
         Description = transform.Find("Description").gameObject;
-        current = this;
         isActive = Gameplay.Instance.SecondGame && Gameplay.Instance.EnableUITutorial;
     }
 
@@ -51,25 +50,14 @@ public class TutorialUI : MonoBehaviour
     {
         if (isActive)
         {
-            if (spellsWindow != null)
-            {
-                spellsWindow.SetActive(true);
-            }
+            spellsWindow.SetActive(true);
             ChangeState(TutorialUIState.ExitSpell);
-        }
-        else
-        {
-            Hand.SetActive(false);
-            HideTextDescription();
         }
     }
 
     void OnDestroy()
     {
-        if (current == this)
-        {
-            isActive = false;
-        }
+        isActive = false;
     }
 
     public TutorialUIState GetTutorialState()
@@ -93,6 +81,10 @@ public class TutorialUI : MonoBehaviour
         ShowDescription();
     }
 
+    /// <summary>
+    /// ConfirmItem has no hint: the confirmation window hides the panel as it opens
+    /// (ConfirmationWindowGameStore.ShowPanel).
+    /// </summary>
     void ShowDescription()
     {
         switch (currentState)
@@ -103,25 +95,15 @@ public class TutorialUI : MonoBehaviour
             case TutorialUIState.BuyItem:
                 ShowTextDescription("tutorial-buyItem");
                 break;
-            case TutorialUIState.ConfirmItem:
-                ShowTextDescription("tutorial-confirmItem");
-                break;
             case TutorialUIState.PlayGame:
                 ShowTextDescription("tutorial-playGame");
-                break;
-            default:
-                HideTextDescription();
                 break;
         }
     }
 
     void ShowTutorialHand()
     {
-        int index = (int)currentState;
-        if (handPlaces != null && index < handPlaces.Count && handPlaces[index] != null)
-        {
-            Hand.transform.localPosition = handPlaces[index].transform.localPosition;
-        }
+        Hand.transform.localPosition = handPlaces[(int)currentState].transform.localPosition;
         Hand.SetActive(true);
     }
 
@@ -143,7 +125,6 @@ public class TutorialUI : MonoBehaviour
         isActive = false;
         Hand.SetActive(false);
         HideTextDescription();
-        Gameplay.Instance.RestoreTimeScale();
     }
 
     public void HideTextDescription()

@@ -84,16 +84,14 @@ public class UserSettings : MonoBehaviour
     public int Money
     {
         get { return PlayerPrefs.GetInt("Money"); }
-        // Listeners are told before the new value is stored, so reading Money inside the handler
-        // returns the old amount.
         set
         {
+            PlayerPrefs.SetInt("Money", value);
+            PlayerPrefs.Save();
             if (onMoneyChange != null)
             {
                 onMoneyChange();
             }
-            PlayerPrefs.SetInt("Money", value);
-            PlayerPrefs.Save();
         }
 
     }

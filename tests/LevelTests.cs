@@ -68,7 +68,7 @@ public class LevelTests : GameTest, IDisposable
         Assert.Contains("HUD/LblMoney: 1000", Run("show"));
 
         Run("click HUD/PlayButton", "wait 12");
-        Assert.Equal("01:18", TextOf("HUD/TimeLeftText"));
+        Assert.Equal("02:18", TextOf("HUD/TimeLeftText"));
         Assert.Equal("0", TextOf("HUD/LblMoney"));
         // The first guest of the day stage has come in and waits at the head of the queue.
         Assert.Equal("Human(Clone)", GuestQueue.Instance.GuestsOnScene[0].name);

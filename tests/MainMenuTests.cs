@@ -40,7 +40,7 @@ public class MainMenuTests : GameTest
         var ids = new HashSet<string> { "youHaveIt", "gold", "upgradeTable", "TableDescription" };
         foreach (string step in new[] { "normalGust", "makeNormalFood", "getMoney", "normalGuestToRoom", "takeBaggageGuest", "takeTrash",
             "vampireGuest", "vampireGuestDescription", "vampireGuestFood", "vampireGuestScaryDish", "lunaticGust", "nightMode",
-            "lunaticGustScaryDish", "spellsWindow", "buyItem", "confirmItem", "playGame" })
+            "lunaticGustScaryDish", "spellsWindow", "buyItem", "playGame" })
             ids.Add("tutorial-" + step);
         foreach (string scene in new[] { "MainMenu", "Achievements", "Intro", "Level1", "Level2", "Level3", "Level4", "KettleGame", "MemoGame" })
         {

@@ -88,12 +88,15 @@ public static partial class Scenes
     private static List<LevelStage> LevelStages(int number, LevelWorldParts world)
     {
         GameObject h = world.Human, v = world.Vampire, u = world.Unwanted;
-        GameObject[] day = number == 1 ? new[] { h, h, v, h, v, h, v } : new[] { h, h, v, u, v, h, v };
+        // GuestQueue never spawns the same prefab twice in a row: the tutorial's hotel guest is a second human.
+        GameObject h2 = LevelGuest("Human2", GuestController.GuestRaces.Human, GuestController.GuestTypes.Wanted);
+        GameObject[] day = number == 1 ? new[] { h, h2, v, h, v, h, v } : new[] { h, h, v, u, v, h, v };
         GameObject[] night = { v, h, v, u, v, v, u };
         var stages = new List<LevelStage>();
         foreach (GameObject[] guests in new[] { day, night })
         {
-            var stage = new LevelStage { LevelTime = 90f };
+            // Level1's rounds are longer: its first tutorial walks a guest through a meal and a night.
+            var stage = new LevelStage { LevelTime = number == 1 ? 150f : 90f };
             foreach (GameObject guest in guests)
                 stage.Guests.Add(new LevelStageGuest { Guest = guest });
             stages.Add(stage);

@@ -20,8 +20,9 @@ public static partial class Scenes
         (ItemController.ItemType.Table2, 3000),
     };
 
-    /// <summary>The shop: the boost window with its six boosts and their confirmation, the "Boosts" icons of the HUD,
-    /// the store upgrades (ItemController with its Items and the rooms' RoomItem) with their confirmation window.</summary>
+    /// <summary>The shop: the boost window with its six boosts, their confirmation and the boosts' info window, the
+    /// "Boosts" icons of the HUD, the store upgrades (ItemController with its Items and the rooms' RoomItem) with their
+    /// confirmation window.</summary>
     private static void LevelShop(ReferenceController reference, Transform hud, LevelWorldParts world)
     {
         // Boosts
@@ -45,12 +46,20 @@ public static partial class Scenes
             SceneKit.Text("Price", button.transform);
             SceneKit.Text("Label", button.transform, type.ToString()).gameObject.AddComponent<TranslatedText>().textID = "boost" + type;
         }
+        GameObject boostInfo = SceneKit.Object("BoostInfo", boostWindow.transform);
+        BoostInfoWIndowController infoWindow = boostInfo.AddComponent<BoostInfoWIndowController>();
+        SceneKit.Text("Text", boostInfo.transform).gameObject.AddComponent<TranslatedText>().textID = "boostsInfo";
+        SceneKit.Button("Close", boostInfo.transform, infoWindow, "HideWindow");
+        SceneKit.Button("InfoButton", boostWindow.transform, infoWindow, "ShowWindow");
 
         GameObject boostIcons = SceneKit.Object("Boosts", hud);
         for (int i = 0; i < LevelBoostPrices.Length; i++)
             SceneKit.Add<Image>("Boost" + (i + 1), boostIcons.transform).enabled = false;
 
-        // Store upgrades
+        // Store upgrades. The project's outline layers: MaterialChanger puts an unbought object on 12 and the hovered
+        // one on 13, which OutlineSystem outlines in white or green.
+        LayerMask.SetLayerName(12, "Outline");
+        LayerMask.SetLayerName(13, "OutlineGreen");
         reference.Pot = SceneKit.Art<Sprite>("Pot");
         reference.Furnace = SceneKit.Art<Sprite>("Furnace");
         reference.LeftDrink = SceneKit.Art<Sprite>("LeftDrink");

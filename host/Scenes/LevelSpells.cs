@@ -13,6 +13,7 @@ public static partial class Scenes
         for (int level = 0; level <= 3; level++)
             spells.spellBackground.Add(new SpellBackground { levelOfSpell = level, background = SceneKit.Art<Sprite>("SpellBackground" + level) });
         spells.NoCooldownBackground = SceneKit.Art<Sprite>("SpellBackgroundNoCooldown");
+        spells.CurrentSpellType = SpellController.SpellType.Shoes;
 
         GameObject panel = SceneKit.Object("Spells", hud);
         panel.AddComponent<AudioSource>();
@@ -35,7 +36,7 @@ public static partial class Scenes
             detail.onClick.AddPersistentListener(detailButton, "OnClick");
         }
         SceneKit.Button("Buy", window.transform, spells, "BuySpell");
-        SceneKit.Button("Close", window.transform, windowController, "HideWindowWithoutTimeScale");
+        SceneKit.Button("Close", window.transform).gameObject.AddComponent<CloseWindow>();
         window.SetActive(false);
         SceneKit.Button("SpellsButton", hud, windowController, "ShowWindow");
 
@@ -72,7 +73,7 @@ public static partial class Scenes
     private static T LevelSpellButton<T>(string name, Transform panel) where T : Component, new()
     {
         Button button = SceneKit.Button(name, panel);
-        SceneKit.Add<Image>("Icon", button.transform);
+        SceneKit.Add<Image>("Icon", button.transform).sprite = SceneKit.Art<Sprite>(name + "Icon");
         Image cooldown = SceneKit.Add<Image>("Cooldown", button.transform);
         SceneKit.Text("Time", cooldown.transform);
         cooldown.gameObject.AddComponent<SpellCooldownController>();
