@@ -37,12 +37,6 @@ public class DrinkHUDController : MonoBehaviour
     public void TakeDrinkOrder(Dish drink)
     {
         DrinkPlace place = left.IsFree ? left : right;
-        if (!place.IsFree)
-        {
-            Debug.Log("DrinkHUDController: no free drink place");
-            return;
-        }
-
         place.Request = drink;
         place.Preparing = true;
         // The same 0.9 as the Furnace and Pot upgrades of the kitchen.

@@ -59,6 +59,7 @@ public class Gameplay : MonoBehaviour
         ConfirmationWindow.onBoughtBoost += BoostWasBought;
         DishWishController.onWrongClick += PlayWrongSound;
         QuasimodoMovement.onWrongClick += PlayWrongSound;
+        global::ScaryOrder.onWrongClick += PlayWrongSound;
             QuasimodoActionController.onWrongClick += PlayWrongSound;
         UserSettings.onMoneyChange += RefreshHUD;
     }
@@ -69,6 +70,7 @@ public class Gameplay : MonoBehaviour
         ConfirmationWindow.onBoughtBoost -= BoostWasBought;
         DishWishController.onWrongClick -= PlayWrongSound;
         QuasimodoMovement.onWrongClick -= PlayWrongSound;
+        global::ScaryOrder.onWrongClick -= PlayWrongSound;
         UserSettings.onMoneyChange -= RefreshHUD;
     }
 

@@ -84,14 +84,14 @@ public static partial class Scenes
 
     /// <summary>Two stages, day and night, each of seven guests: entry 0 is a human (the first tutorial's guest),
     /// entry 1 a human (the tutorial's hotel guest), entry 6 a vampire by day and a lunatic by night (the second
-    /// and third tutorials' guests). From Level2 on a lunatic also comes by day.</summary>
+    /// and third tutorials' guests). From Level2 on a lunatic also comes by day; an unwanted vampire comes by night.</summary>
     private static List<LevelStage> LevelStages(int number, LevelWorldParts world)
     {
         GameObject h = world.Human, v = world.Vampire, u = world.Unwanted;
         // GuestQueue never spawns the same prefab twice in a row: the tutorial's hotel guest is a second human.
         GameObject h2 = LevelGuest("Human2", GuestController.GuestRaces.Human, GuestController.GuestTypes.Wanted);
         GameObject[] day = number == 1 ? new[] { h, h2, v, h, v, h, v } : new[] { h, h, v, u, v, h, v };
-        GameObject[] night = { v, h, v, u, v, v, u };
+        GameObject[] night = { v, h, v, world.UnwantedVampire, v, v, u };
         var stages = new List<LevelStage>();
         foreach (GameObject[] guests in new[] { day, night })
         {

@@ -7,7 +7,7 @@ public static partial class Scenes
     /// <summary>What the rest of a level's builders take from its world.</summary>
     private class LevelWorldParts
     {
-        public GameObject Human, Vampire, Unwanted;
+        public GameObject Human, Vampire, Unwanted, UnwantedVampire;
         public GameObject[] QueuePositions;
         public List<TableController> Tables = new List<TableController>();
         public List<RoomController> Rooms = new List<RoomController>();
@@ -146,6 +146,7 @@ public static partial class Scenes
         parts.Human = LevelGuest("Human", GuestController.GuestRaces.Human, GuestController.GuestTypes.Wanted);
         parts.Vampire = LevelGuest("Vampire", GuestController.GuestRaces.Vampire, GuestController.GuestTypes.Wanted);
         parts.Unwanted = LevelGuest("Lunatic", GuestController.GuestRaces.Human, GuestController.GuestTypes.Unwanted);
+        parts.UnwantedVampire = LevelGuest("UnwantedVampire", GuestController.GuestRaces.Vampire, GuestController.GuestTypes.Unwanted);
         return parts;
     }
 
@@ -213,7 +214,10 @@ public static partial class Scenes
 
     private static void LevelQuasimodo(Vector3 position)
     {
+        // The project's layer 10 is Quasimodo's: the stairs' EventTrigger slows only colliders on it.
+        LayerMask.SetLayerName(10, "Quasimodo");
         GameObject quasimodo = SceneKit.Object("Quasimodo", null, position);
+        quasimodo.layer = 10;
         quasimodo.AddComponent<AudioSource>();
         quasimodo.AddComponent<SFXAudio>();
         quasimodo.AddComponent<CharacterController>();
@@ -236,6 +240,7 @@ public static partial class Scenes
         waiter.ReadyOrder2 = SceneKit.Add<Image>("ReadyOrder2", icons.transform);
         SceneKit.Add<Image>("Dish", waiter.ReadyOrder2.transform);
         waiter.garlic = SceneKit.Add<Image>("Garlic", icons.transform);
+        waiter.garlic.enabled = false;
         waiter.BaggageRoomNumber = SceneKit.Object("BaggageRoomNumber", icons.transform);
         SceneKit.Text("Number", waiter.BaggageRoomNumber.transform);
         waiter.Trash = SceneKit.Object("TrashIcon", icons.transform);
@@ -258,6 +263,13 @@ public static partial class Scenes
         controller.MarkerPointTableId = id;
         SceneKit.Object("LookPosition", table.transform).tag = "LookPosition";
         controller.batToScare = SceneKit.Object("batToScare", table.transform);
+        controller.batToScare.AddComponent<AudioSource>();
+        ScaryBat bat = controller.batToScare.AddComponent<ScaryBat>();
+        bat.batAppear = SceneKit.Art<AudioClip>("batAppear");
+        bat.batScary = SceneKit.Art<AudioClip>("batScary");
+        var flight = new RuntimeAnimatorController { name = "ScaryBat" };
+        flight.State("Fly", 5f).Event(0f, "PlayAppearSound").Event(1f, "PlayMagicSound");
+        controller.batToScare.AddComponent<Animator>().runtimeAnimatorController = flight;
         controller.batToScare.SetActive(false);
         controller.Stools = new List<Stool>();
         for (int s = 1; s <= 2; s++)

@@ -144,6 +144,7 @@ namespace UnityEngine
             timeInState += Time.deltaTime;
             foreach (AnimationEvent e in current.events)
                 if (e.time >= before && e.time < timeInState || e.time == 0 && before == 0) Engine.SendMessage(gameObject, e.functionName);
+            if (current == null) return;
             foreach (StateMachineBehaviour b in current.behaviours) b.OnStateUpdate(this, Info, 0);
             AnimatorTransition next = runtimeAnimatorController.anyStateTransitions.Concat(current.transitions).FirstOrDefault(Ready);
             if (next != null)
