@@ -1,65 +1,12 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelTests : GameTest, IDisposable
+public class LevelTests : GameTest
 {
-    private readonly StringWriter log = new StringWriter();
-    private readonly TextWriter console = Console.Out;
-
-    public LevelTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public new void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    /// <summary>Starts a level as a player who has done the three tutorials and the shop tutorial.</summary>
-    private static void StartLevel(string scene, int gameNumber = 3, int money = 1000)
-    {
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("buildVersion", 2018);
-        PlayerPrefs.SetInt("gameNumber", gameNumber);
-        PlayerPrefs.SetInt("basicTutorial", 1);
-        PlayerPrefs.SetInt("vampireTutorial", 1);
-        PlayerPrefs.SetInt("lunaticTutorial", 1);
-        PlayerPrefs.SetInt("FirstTimePlayer", 1);
-        PlayerPrefs.SetInt("tutorialUINumber", 1);
-        PlayerPrefs.SetInt("Money", money);
-        PlayerPrefs.Save();
-        UnityEngine.Random.generator = new System.Random(5);
-        LevelManager.ShowLevels = false;
-        TutorialPlayController.IsActive = false;
-        Player.Start(scene);
-        Engine.Step();
-    }
-
-    private static bool WaitUntil(Func<bool> condition, float seconds)
-    {
-        for (int frame = 0; frame < seconds / Engine.FrameLength; frame++)
-        {
-            if (condition()) return true;
-            Engine.Step();
-        }
-        return condition();
-    }
-
-    private static string TextOf(string path) => GameObject.Find(path).GetComponent<Text>().text;
-
     private static GuestController WaitingRestaurantGuest() => GuestQueue.Instance.GuestsInLine.Select(g => g.GetComponent<GuestController>())
         .FirstOrDefault(g => g.CurrentState == GuestController.GuestState.WaitingInQueue && g.TypeOfDish != DishWishController.DishType.Sen);
-
-    private int Logged(string line) => Regex.Matches(log.ToString(), Regex.Escape(line)).Count;
-
-    private void AssertNoErrors() => Assert.DoesNotContain("Error:", log.ToString());
 
     [Fact]
     public void ARoundRunsFromPlayToTheGameOverWindowWhichAddsItsEarningsOnce()
@@ -148,7 +95,7 @@ public class LevelTests : GameTest, IDisposable
     [InlineData(3, true)]
     public void EachPlayClickStartsTheRoundOnce(int gameNumber, bool boostWindowStays)
     {
-        StartLevel("Level2", gameNumber);
+        StartLevel("Level2", gameNumber: gameNumber);
         Assert.False(GameObject.Find("HUD/Spells"));
 
         Run("click HUD/PlayButton");

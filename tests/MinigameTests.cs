@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MinigameTests : GameTest
@@ -21,10 +20,6 @@ public class MinigameTests : GameTest
         item.transform.position = new Vector3(x, y, 0);
         Run("wait 0.2");
     }
-
-    private static int Achievement(string name) => AchievementsController.Instance.GetCurrentValueOfAchievement(name);
-
-    private static string TextOf(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
     [Fact]
     public void AKettleRoundScoresWithThePotAndItsEndKeepsBestScoreMoneyPlayedGamesAndAchievements()
@@ -47,8 +42,8 @@ public class MinigameTests : GameTest
         Assert.Equal(points, UserSettings.Instance.KettleGameBestScore);
         Assert.Equal(points, UserSettings.Instance.Money);
         Assert.Equal(1, UserSettings.Instance.KettlePlayedGames);
-        Assert.Equal(points, Achievement("KettleGameXPoints"));
-        Assert.Equal(1, Achievement("PlayKettleXTimes"));
+        Assert.Equal(points, Count("KettleGameXPoints"));
+        Assert.Equal(1, Count("PlayKettleXTimes"));
     }
 
     [Fact]
@@ -60,7 +55,7 @@ public class MinigameTests : GameTest
 
         Assert.True(GameObject.Find("GameOver"));
         Assert.False(Kettle.CreateNewItems);
-        Assert.Equal(1, Achievement("CatchTheBomb"));
+        Assert.Equal(1, Count("CatchTheBomb"));
         Assert.Equal(5, UserSettings.Instance.KettleGameBestScore);
         Assert.Equal(1, UserSettings.Instance.Money);
         Assert.Equal(1, UserSettings.Instance.KettlePlayedGames);
@@ -145,7 +140,7 @@ public class MinigameTests : GameTest
         Assert.Equal("+ 40 gold", TextOf("GameOver/Gold"));
         Assert.Equal(40, UserSettings.Instance.Money);
         Assert.Equal(8, UserSettings.Instance.MemoGameBestScore);
-        Assert.Equal(1, Achievement("PlayMemoXTimes"));
+        Assert.Equal(1, Count("PlayMemoXTimes"));
     }
 
     [Fact]
@@ -178,7 +173,7 @@ public class MinigameTests : GameTest
 
         Run("click ContinueButton", "wait 46");
         Assert.True(GameObject.Find("GameOver"));
-        Assert.Equal(1, Achievement("PlayMemoXTimes"));
+        Assert.Equal(1, Count("PlayMemoXTimes"));
 
         Run("click RestartButton");
         Assert.False(GameObject.Find("GameOver"));

@@ -1,25 +1,10 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ServingTests : GameTest, IDisposable
+public class ServingTests : GameTest
 {
-    private readonly StringWriter log = new StringWriter();
-    private readonly TextWriter console = Console.Out;
-
-    public ServingTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public new void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
     /// <summary>Makes every Random.Range land at the same fraction of its range, whatever else draws from it.</summary>
     private class FixedRandom : System.Random
     {
@@ -42,39 +27,17 @@ public class ServingTests : GameTest, IDisposable
     /// other guest comes.</summary>
     private static void Play(string scene, double chance, int doors = 0)
     {
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("buildVersion", 2018);
-        PlayerPrefs.SetInt("gameNumber", 3);
-        PlayerPrefs.SetInt("basicTutorial", 1);
-        PlayerPrefs.SetInt("vampireTutorial", 1);
-        PlayerPrefs.SetInt("lunaticTutorial", 1);
-        PlayerPrefs.SetInt("FirstTimePlayer", 1);
-        PlayerPrefs.SetInt("tutorialUINumber", 1);
-        PlayerPrefs.SetInt("Money", 1000);
-        if (doors > 0)
+        StartLevel(scene, random: new FixedRandom(chance), prefs: () =>
         {
+            if (doors == 0) return;
             var level = new Level(scene);
             for (int i = 0; i < doors; i++) level.BuyItem(ItemController.ItemType.Door);
             Information.Update(scene, level);
-        }
-        PlayerPrefs.Save();
-        Chance(chance);
-        LevelManager.ShowLevels = false;
-        TutorialPlayController.IsActive = false;
-        Player.Start(scene);
-        Engine.Step();
+        });
         Run("click HUD/PlayButton");
     }
 
-    private static void Until(Func<bool> condition, float seconds = 40)
-    {
-        for (int frame = 0; frame < seconds / Engine.FrameLength && !condition(); frame++) Engine.Step();
-        Assert.True(condition());
-    }
-
     private static void ClickBubble(GuestController guest) => Assert.True(Player.Click(Player.PathOf(guest.dishWish.transform)));
-
-    private static int Count(string achievement) => AchievementsController.Instance.GetCurrentValueOfAchievement(achievement);
 
     private static string LastSound(GameObject source) => source.GetComponent<AudioSource>().lastPlayed?.name;
 
@@ -110,8 +73,6 @@ public class ServingTests : GameTest, IDisposable
         Until(() => guest.IsEating());
     }
 
-    private void AssertNoErrors() => Assert.DoesNotContain("Error:", log.ToString());
-
     [Fact]
     public void ARestaurantGuestIsSeatedServedAndPaysAndTheDirtyTableGoesToTheTrash()
     {
@@ -140,7 +101,7 @@ public class ServingTests : GameTest, IDisposable
         // Happy pays 50 and a tip of 5 to 24 (here the least).
         Assert.Equal(55, Gameplay.Instance.Money);
         Assert.Equal(5, Gameplay.Instance.Tip);
-        Assert.Equal("55", GameObject.Find("HUD/LblMoney").GetComponent<Text>().text);
+        Assert.Equal("55", TextOf("HUD/LblMoney"));
         Assert.Equal(5, Count("CollectXMoneyInTips"));
         Assert.Equal(1, Count("ServeXGuests"));
         Assert.Equal(1, Count("ServeXHumans"));
@@ -212,14 +173,14 @@ public class ServingTests : GameTest, IDisposable
         Assert.False(room.IsFree);
         Assert.Equal(RoomController.GuestRoomStatus.WaitingForBaggage, room.CurrentStatus);
         Assert.Equal(1, Count("RentRoomXTimes"));
-        Assert.Equal("201", GameObject.Find("HUD/Baggage/RoomNumber").GetComponent<Text>().text);
+        Assert.Equal("201", TextOf("HUD/Baggage/RoomNumber"));
         Until(() => guest.CurrentState == GuestController.GuestState.WaitingForBaggage);
         Assert.False(guest.transform.Find("Model/Mesh").gameObject.activeSelf);
 
         Run("click HUD/Baggage");
         Until(() => QuasimodoController.Instance.HasBaggage);
         Assert.False(GameObject.Find("HUD/Baggage"));
-        Assert.Equal("201", GameObject.Find("QuasimodoIcons/BaggageRoomNumber/Number").GetComponent<Text>().text);
+        Assert.Equal("201", TextOf("QuasimodoIcons/BaggageRoomNumber/Number"));
         // On the way up the stairs' trigger slows Quasimodo, whose layer is the project's Quasimodo layer.
         QuasimodoMovement walk = QuasimodoController.Instance.GetComponent<QuasimodoMovement>();
         Run("click Rooms/Room201");

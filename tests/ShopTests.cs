@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -7,58 +5,15 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class ShopTests : GameTest, IDisposable
+public class ShopTests : GameTest
 {
-    private readonly StringWriter log = new StringWriter();
-    private readonly TextWriter console = Console.Out;
-
     private const string Store = "Shop/StoreDialogs/ConfirmationWindowGameStore";
-
-    public ShopTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public new void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    /// <summary>Starts a level as a player who has done every tutorial, with the given wallet.</summary>
-    private static void StartLevel(string scene, int money)
-    {
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("buildVersion", 2018);
-        PlayerPrefs.SetInt("gameNumber", 3);
-        PlayerPrefs.SetInt("basicTutorial", 1);
-        PlayerPrefs.SetInt("vampireTutorial", 1);
-        PlayerPrefs.SetInt("lunaticTutorial", 1);
-        PlayerPrefs.SetInt("FirstTimePlayer", 1);
-        PlayerPrefs.SetInt("tutorialUINumber", 1);
-        PlayerPrefs.SetInt("Money", money);
-        PlayerPrefs.Save();
-        UnityEngine.Random.generator = new System.Random(5);
-        TutorialPlayController.IsActive = false;
-        Restart(scene);
-    }
-
-    /// <summary>Starts the player again on the saved data, as after quitting the game.</summary>
-    private static void Restart(string scene)
-    {
-        Player.Start(scene);
-        Engine.Step();
-    }
-
-    private static string TextOf(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
     private static bool Interactable(string path) => GameObject.Find(path).GetComponent<Button>().interactable;
 
     private static void Buy(string path) => Run("click " + path, "click " + (path.StartsWith("HUD/") ? "HUD/BoostConfirmation/Yes" : "Upgrades/Yes"));
 
     private static float SpawnInterval() => (float)typeof(GuestQueue).GetField("timeToNextGuest", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GuestQueue.Instance);
-
-    private void AssertNoErrors() => Assert.DoesNotContain("Error:", log.ToString());
 
     [Fact]
     public void ABoughtBoostIsInForceAndShowsItsIcon()
@@ -81,7 +36,7 @@ public class ShopTests : GameTest, IDisposable
         Assert.True(icon.enabled);
         Assert.Equal("BoostFastFood", icon.sprite.name);
         Assert.False(GameObject.Find("HUD/Boosts/Boost2").GetComponent<Image>().enabled);
-        Assert.Equal(1, AchievementsController.Instance.GetCurrentValueOfAchievement("UseBoostXTimes"));
+        Assert.Equal(1, Count("UseBoostXTimes"));
 
         Run("click HUD/PlayButton", "wait 1");
         Assert.True(Gameplay.Instance.IsBoostAlreadyEnabled(BoostButton.BoostType.FastFood));
@@ -145,7 +100,7 @@ public class ShopTests : GameTest, IDisposable
         Assert.False(GameObject.Find("HUD/BoostConfirmation"));
         Assert.Equal(100, UserSettings.Instance.Money);
         Assert.False(Gameplay.Instance.IsBoostAlreadyEnabled(BoostButton.BoostType.Tips));
-        Assert.Equal(1, AchievementsController.Instance.GetCurrentValueOfAchievement("UseBoostXTimes"));
+        Assert.Equal(1, Count("UseBoostXTimes"));
 
         // The round's start checks the buttons again.
         PlayerPrefs.SetInt("Money", 300);
@@ -214,7 +169,7 @@ public class ShopTests : GameTest, IDisposable
         Assert.Equal(500, UserSettings.Instance.Money);
         Assert.Equal("500", TextOf("HUD/LblMoney"));
         Assert.Equal(5, PlayerPrefs.GetInt("Level1Doors"));
-        Assert.Equal(1, AchievementsController.Instance.GetCurrentValueOfAchievement("FirstRoom"));
+        Assert.Equal(1, Count("FirstRoom"));
         AssertNoErrors();
 
         // The record itself stops at five doors.
@@ -269,7 +224,7 @@ public class ShopTests : GameTest, IDisposable
         Assert.Equal(0, table.gameObject.layer);
         Assert.Equal(2f, Gameplay.Instance.EnabledPatienceItems);
         Assert.Equal(9f * 0.95f * 0.95f, SpawnInterval(), 4);
-        Assert.Equal(1, AchievementsController.Instance.GetCurrentValueOfAchievement("FirstTable"));
+        Assert.Equal(1, Count("FirstTable"));
 
         Run("click HUD/PlayButton");
         Assert.True(GameObject.Find("Picture"));

@@ -1,94 +1,53 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Spells;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SpellTests : GameTest, IDisposable
+public class SpellTests : GameTest
 {
-    private readonly StringWriter log = new StringWriter();
-    private readonly TextWriter console = Console.Out;
-
-    public SpellTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public new void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
-    /// <summary>Starts a level as a player who has done the tutorials (as LevelTests does), with the spell levels
+    /// <summary>Starts a level as a player who has done the tutorials, with the spell levels
     /// and last uses saved for that level as SpellController saves them.</summary>
     private static void StartLevel(string scene, int money = 1000, bool noCooldown = false, params SpellItem[] spells)
     {
-        PlayerPrefs.Reload();
-        PlayerPrefs.SetInt("buildVersion", 2018);
-        PlayerPrefs.SetInt("gameNumber", 3);
-        PlayerPrefs.SetInt("basicTutorial", 1);
-        PlayerPrefs.SetInt("vampireTutorial", 1);
-        PlayerPrefs.SetInt("lunaticTutorial", 1);
-        PlayerPrefs.SetInt("FirstTimePlayer", 1);
-        PlayerPrefs.SetInt("tutorialUINumber", 1);
-        PlayerPrefs.SetInt("Money", money);
-        PlayerPrefs.SetInt("NoCooldown", noCooldown ? 1 : 0);
-        if (spells.Length > 0) UserSettings.SaveSpellInformation("Spells" + scene, spells.ToList());
-        PlayerPrefs.Save();
-        UnityEngine.Random.generator = new System.Random(5);
-        LevelManager.ShowLevels = false;
-        TutorialPlayController.IsActive = false;
-        Player.Start(scene);
-        Engine.Step();
+        GameTest.StartLevel(scene, money, prefs: () =>
+        {
+            PlayerPrefs.SetInt("NoCooldown", noCooldown ? 1 : 0);
+            if (spells.Length > 0) UserSettings.SaveSpellInformation("Spells" + scene, spells.ToList());
+        });
     }
 
     private static SpellItem Owned(SpellController.SpellType type, int level, double minutesAgo = 0) =>
         new SpellItem { TypeOfSpell = type, levelOfSpell = level, lastUsedDate = minutesAgo > 0 ? DateTime.Now.AddMinutes(-minutesAgo) : default };
 
-    private static bool WaitUntil(Func<bool> condition, float seconds)
-    {
-        for (int frame = 0; frame < seconds / Engine.FrameLength; frame++)
-        {
-            if (condition()) return true;
-            Engine.Step();
-        }
-        return condition();
-    }
-
     private static T Spell<T>() where T : Spell => SpellController.Instance.spells.OfType<T>().Single();
     private static bool Usable<T>() where T : Spell => Spell<T>().GetComponent<Button>().interactable;
     private static string CooldownText<T>() where T : Spell => Spell<T>().transform.Find("Cooldown/Time").GetComponent<Text>().text;
     private static int Level(SpellController.SpellType type) => SpellController.Instance.GetSpellLevel(type);
-    private static int Count(string achievement) => AchievementsController.Instance.GetCurrentValueOfAchievement(achievement);
     private static float Speed => QuasimodoController.Instance.GetComponent<QuasimodoMovement>().speed;
-
-    private void AssertNoErrors() => Assert.DoesNotContain("Error:", log.ToString());
 
     [Fact]
     public void ASpellBoughtInTheShopRisesALevelForItsPriceAndKeepsItAfterARestart()
     {
         StartLevel("Level1");
         Run("click SpellsButton", "click SpellsWindow/ShoesDetail");
-        Assert.Equal("Lekkie Buty", GameObject.Find("SpellsWindow/SpellTitle").GetComponent<Text>().text);
+        Assert.Equal("Lekkie Buty", TextOf("SpellsWindow/SpellTitle"));
         Assert.Equal("ShoesSpellIcon", GameObject.Find("SpellsWindow/SpellImage").GetComponent<Image>().sprite.name);
-        Assert.Equal("0", GameObject.Find("SpellsWindow/ShoesDetail/Level").GetComponent<Text>().text);
+        Assert.Equal("0", TextOf("SpellsWindow/ShoesDetail/Level"));
 
         Run("click SpellsWindow/Buy");
         Assert.Equal(500, UserSettings.Instance.Money);
-        Assert.Equal("1", GameObject.Find("SpellsWindow/ShoesDetail/Level").GetComponent<Text>().text);
-        Assert.Equal("0", GameObject.Find("SpellsWindow/GoodMoodDetail/Level").GetComponent<Text>().text);
+        Assert.Equal("1", TextOf("SpellsWindow/ShoesDetail/Level"));
+        Assert.Equal("0", TextOf("SpellsWindow/GoodMoodDetail/Level"));
         Assert.Equal("SpellBackground1", Spell<ShoesSpell>().GetComponent<Image>().sprite.name);
         Assert.True(Usable<ShoesSpell>());
         Run("click SpellsWindow/Close");
         Assert.False(GameObject.Find("SpellsWindow"));
 
         Player.Quit();
-        Player.Start("Level1");
-        Engine.Step();
+        Restart("Level1");
         Assert.Equal(1, Level(SpellController.SpellType.Shoes));
         Assert.Equal(500, UserSettings.Instance.Money);
         Assert.True(Usable<ShoesSpell>());
@@ -265,10 +224,10 @@ public class SpellTests : GameTest, IDisposable
         Run("wait 1");
         Assert.Equal("Level2", Engine.ActiveScene);
         Run("click SpellsButton", "click SpellsWindow/GoodMoodDetail", "click SpellsWindow/Buy");
-        Assert.Equal("0", GameObject.Find("SpellsWindow/ShoesDetail/Level").GetComponent<Text>().text);
-        Assert.Equal("1", GameObject.Find("SpellsWindow/GoodMoodDetail/Level").GetComponent<Text>().text);
+        Assert.Equal("0", TextOf("SpellsWindow/ShoesDetail/Level"));
+        Assert.Equal("1", TextOf("SpellsWindow/GoodMoodDetail/Level"));
         Assert.Equal(4300, UserSettings.Instance.Money);
-        Assert.Equal("Humor", GameObject.Find("SpellsWindow/SpellTitle").GetComponent<Text>().text);
+        Assert.Equal("Humor", TextOf("SpellsWindow/SpellTitle"));
         Assert.True(Usable<GoodMoodSpell>());
 
         LevelManager.LoadLevel("Level1");

@@ -1,27 +1,12 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using State = TutorialPlayController.TutorialState;
 using ShopState = TutorialUI.TutorialUIState;
 
-public class TutorialTests : GameTest, IDisposable
+public class TutorialTests : GameTest
 {
     private const string Confirm = "Shop/StoreDialogs/ConfirmationWindowGameStore/Panel/Upgrades/";
-    private readonly StringWriter log = new StringWriter();
-    private readonly TextWriter console = Console.Out;
-
-    public TutorialTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public new void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
 
     private static TutorialPlayController Tutorial => UnityEngine.Object.FindObjectOfType<TutorialPlayController>();
     private static TutorialUI ShopTutorial => UnityEngine.Object.FindObjectOfType<TutorialUI>();
@@ -51,18 +36,7 @@ public class TutorialTests : GameTest, IDisposable
         PlayerPrefs.Save();
         UnityEngine.Random.generator = new System.Random(5);
         TutorialPlayController.IsActive = false;
-        Player.Start("Level1");
-        Engine.Step();
-    }
-
-    private static bool WaitUntil(Func<bool> condition, float seconds)
-    {
-        for (int frame = 0; frame < seconds / Engine.FrameLength; frame++)
-        {
-            if (condition()) return true;
-            Engine.Step();
-        }
-        return condition();
+        Restart("Level1");
     }
 
     /// <summary>The hint panel under the tutorial object shows the text of the id, or is hidden for a step
@@ -161,7 +135,7 @@ public class TutorialTests : GameTest, IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("gameNumber"));
         Assert.Equal(1, PlayerPrefs.GetInt("basicTutorial"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level1PlayedGames"));
-        Assert.DoesNotContain("Error:", log.ToString());
+        AssertNoErrors();
     }
 
     [Fact]
@@ -201,7 +175,7 @@ public class TutorialTests : GameTest, IDisposable
         Assert.Equal(2, PlayerPrefs.GetInt("gameNumber"));
         Assert.Equal(1, PlayerPrefs.GetInt("vampireTutorial"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level1PlayedGames"));
-        Assert.DoesNotContain("Error:", log.ToString());
+        AssertNoErrors();
     }
 
     [Fact]
@@ -231,8 +205,8 @@ public class TutorialTests : GameTest, IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("lunaticTutorial"));
         Assert.False(UserSettings.Instance.FirstTimePlayer);
         Assert.Equal(4, PlayerPrefs.GetInt("Level1PlayedGames"));
-        Assert.Equal(1, AchievementsController.Instance.GetCurrentValueOfAchievement("EndTutorial"));
-        Assert.DoesNotContain("Error:", log.ToString());
+        Assert.Equal(1, Count("EndTutorial"));
+        AssertNoErrors();
     }
 
     /// <summary>The saved flags pick the tutorial game and its first guest; games 0 and 1 start Level1's saved
