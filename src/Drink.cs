@@ -30,10 +30,7 @@ public class Drink : MonoBehaviour
 
     public Order GetOrder()
     {
-        if (drinkController != null)
-        {
-            drinkController.DrinkTaken(this);
-        }
+        drinkController.DrinkTaken(this);
         Destroy(gameObject);
         return order;
     }

@@ -29,12 +29,9 @@ public class GuestSoundController : MonoBehaviour
 
     public void PlayPrzezuwanieSound()
     {
-        if (source != null && przezuwanieSound != null)
-        {
-            source.clip = przezuwanieSound;
-            source.loop = true;
-            source.Play();
-        }
+        source.clip = przezuwanieSound;
+        source.loop = true;
+        source.Play();
     }
 
     public void PlaySztucceSound()
@@ -44,11 +41,8 @@ public class GuestSoundController : MonoBehaviour
 
     public void StopPrzezuwanieAndSztucceSound()
     {
-        if (source != null)
-        {
-            source.Stop();
-            source.loop = false;
-        }
+        source.Stop();
+        source.loop = false;
     }
 
     public void PlayBekanieSound()
@@ -73,11 +67,6 @@ public class GuestSoundController : MonoBehaviour
 
     public void PauseAudio(bool paused)
     {
-        if (source == null)
-        {
-            return;
-        }
-
         if (paused)
         {
             source.Pause();
@@ -90,9 +79,6 @@ public class GuestSoundController : MonoBehaviour
 
     private void PlayOnce(AudioClip clip)
     {
-        if (source != null && clip != null)
-        {
-            source.PlayOneShot(clip);
-        }
+        source.PlayOneShot(clip);
     }
 }

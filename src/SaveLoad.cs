@@ -13,11 +13,6 @@ public static class SaveLoad
 
     public static string Load(string key)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return string.Empty;
-        }
-
         return PlayerPrefs.GetString(key);
     }
 

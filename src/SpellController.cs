@@ -78,6 +78,7 @@ public class SpellController : MonoBehaviour
 
     void Start()
     {
+        DontDestroyOnLoad(gameObject);
     }
 
 

@@ -25,10 +25,6 @@ public class TotalMoneyController : MonoBehaviour
     void Awake()
     {
         _Instance = this;
-        if (moneyText == null)
-        {
-            moneyText = GetComponent<Text>();
-        }
     }
 
     void OnEnable()
@@ -48,9 +44,6 @@ public class TotalMoneyController : MonoBehaviour
 
     public void RefreshData()
     {
-        if (moneyText != null && UserSettings.Instance != null)
-        {
-            moneyText.text = UserSettings.Instance.Money.ToString();
-        }
+        moneyText.text = UserSettings.Instance.Money.ToString();
     }
 }

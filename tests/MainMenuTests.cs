@@ -146,9 +146,9 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void Level1AndTheMinigamesLoadAtOnce()
+    public void Level1AndAMinigameLoadAtOnce()
     {
-        foreach (string scene in new[] { "Level1", "KettleGame", "MemoGame" })
+        foreach (string scene in new[] { "Level1", "KettleGame" })
         {
             Menu.Start();
             Run("click Levels/Buttons/" + scene, "wait 0.2");

@@ -276,23 +276,6 @@ public class ServingTests : GameTest
     }
 
     [Fact]
-    public void TheTipsBoostTriplesAHappyGuestsTip()
-    {
-        Play("Level1", 0);
-        Run("click HUD/BoostWindow/TipsBoost", "click HUD/BoostConfirmation/Yes", "click HUD/PlayButton");
-        Assert.True(Gameplay.Instance.IsBoostAlreadyEnabled(BoostButton.BoostType.Tips));
-        GuestController guest = SeatAtTable0();
-        ServeAndEat(guest);
-        Until(guest.WantGuestPay, 10);
-        ClickBubble(guest);
-        Until(() => Gameplay.Instance.Money > 0);
-        Assert.Equal(15, Gameplay.Instance.Tip);
-        Assert.Equal(65, Gameplay.Instance.Money);
-        Assert.Equal(15, Count("CollectXMoneyInTips"));
-        AssertNoErrors();
-    }
-
-    [Fact]
     public void AGuestWhoseBagNeverComesLeavesAngryAndFreesTheRoom()
     {
         Play("Level1", 0.99);

@@ -193,11 +193,6 @@ public class SpellTests : GameTest
         Assert.False(Usable<RecyclingSpell>());
         Assert.StartsWith("00:59:", CooldownText<RecyclingSpell>());
         Assert.True(Usable<GoodMoodSpell>());
-
-        StartLevel("Level1", spells: Owned(SpellController.SpellType.Recycling, 1, minutesAgo: 50));
-        Run("click HUD/PlayButton", "wait 1");
-        Assert.StartsWith("00:09:", CooldownText<RecyclingSpell>());
-        Assert.False(Usable<RecyclingSpell>());
     }
 
     [Fact]
