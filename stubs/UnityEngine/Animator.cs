@@ -100,7 +100,7 @@ namespace UnityEngine
         private float timeInState;
         private bool entered;
 
-        public string CurrentStateName { get { return current?.name; } }
+        internal string CurrentStateName { get { return current?.name; } }
 
         private void OnDisable()
         {

@@ -44,7 +44,7 @@ namespace UnityEngine
         public AudioClip clip { get { return clipField; } set { clipField = value; } }
         public float volume { get { return volumeField; } set { volumeField = Mathf.Clamp(value, 0f, 1f); } }
         public bool isPlaying { get; private set; }
-        public AudioClip lastPlayed { get; private set; }
+        internal AudioClip lastPlayed { get; private set; }
 
         public void Play()
         {
