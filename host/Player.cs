@@ -87,9 +87,12 @@ public static class Player
             Engine.Step(() => button.onClick.Invoke());
             return true;
         }
-        if (!(Engine.SendMessage(target, "OnMouseDown") | Engine.SendMessage(target, "OnMouseUp")))
+        // A switched-off collider gets no mouse event; the tap goes on to what is behind it.
+        Collider collider = target.GetComponent<Collider>();
+        Collider2D collider2D = target.GetComponent<Collider2D>();
+        bool off = collider != null && !collider.enabled || collider2D != null && !collider2D.enabled;
+        if (off || !(Engine.SendMessage(target, "OnMouseDown") | Engine.SendMessage(target, "OnMouseUp")))
         {
-            Collider collider = target.GetComponent<Collider>();
             Vector3 point = collider != null ? collider.transform.position + collider.center : target.transform.position;
             Input.Click(Camera.main != null ? Camera.main.WorldToScreenPoint(point) : Vector3.zero, 0);
         }

@@ -222,8 +222,9 @@ public class Gameplay : MonoBehaviour
         TimeLeftText = ReferenceController.Instance.TimeLeftText;
         LblMoney = ReferenceController.Instance.LblMoney;
 
-        // The HUD starts in shop mode. StartGameMode switches it to round earnings.
+        // The HUD starts in shop mode, with time held until StartGameMode switches it to the round.
         ChangeMoneyLblToShopMode(true);
+        ChangeTimeScale();
         RefreshHUD();
 
         currentGameState = GameStatePlaying;

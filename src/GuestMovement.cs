@@ -38,7 +38,7 @@ public class GuestMovement : MonoBehaviour
     #endregion
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         rotationSpeed = 15;
         guestController = this.GetComponent<GuestController>();

@@ -83,6 +83,7 @@ public class Item : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
 
         statisticWindow = FindObjectOfType<LevelItemsStatistic>();
+        this.gameObject.GetComponentInChildren<Text>().text = ItemPrice.ToString();
         if (ItemController.level == null)
             ToAlphaObject();
         if (ItemController.level != null)
@@ -104,7 +105,6 @@ public class Item : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 this.gameObject.SetActive(false);
             }
         }
-        this.gameObject.GetComponentInChildren<Text>().text = ItemPrice.ToString();
         GetComponent<Button>().onClick.AddListener(delegate { ShowConfirmation(); });
     }
 

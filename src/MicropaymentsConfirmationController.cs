@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,7 +7,8 @@ using UnityEngine;
 /// </summary>
 public class MicropaymentsConfirmationController : MonoBehaviour
 {
-    public static event Action onMicroBought;
+    public delegate void microBought();
+    public static event microBought onMicroBought;
 
     [HideInInspector]
     public MicropaymentsButton.StoreItem item;

@@ -21,7 +21,10 @@ public class MusicBackground : MonoBehaviour
     }
 
     void Start () {
-        PlayNightMusic();
+        if (GameMode.Instance.NightMode)
+            PlayNightMusic();
+        else
+            PlayDayMusic();
     }
 
     void Update ()

@@ -1,19 +1,5 @@
-// Namespaces named only in using directives (UserSettings.cs, SpellController.cs,
-// PermamentObjectTestController.cs); each holds one empty marker so the directive resolves.
-
-namespace Stores
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace RPG_FSM_AI.Spawn
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
+// A namespace named only in a using directive (PermamentObjectTestController.cs); it holds one
+// empty marker so the directive resolves.
 
 namespace Assets.Scripts.Utils
 {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,40 +5,20 @@ using UnityEngine;
 /// </summary>
 public class PlayButton : MonoBehaviour
 {
-    public static event Action onPlayButtonClick;
+    public delegate void playButtonClick();
+    public static event playButtonClick onPlayButtonClick;
 
     public void OnClick()
     {
-        // BoostWindow starts the round from its own handler while it is subscribed (games 0 and 1,
-        // BoostWindow.cs:13); in every other case the round is started here.
-        bool startedByBoostWindow = IsBoostWindowSubscribed();
-
         if (onPlayButtonClick != null)
         {
             onPlayButtonClick();
         }
 
-        if (!startedByBoostWindow && Gameplay.Instance != null)
+        // In the first two games BoostWindow starts the round from its own handler.
+        if (!Gameplay.Instance.FirstGame && !Gameplay.Instance.SecondGame)
         {
             Gameplay.Instance.StartGameMode();
         }
-    }
-
-    private static bool IsBoostWindowSubscribed()
-    {
-        if (onPlayButtonClick == null)
-        {
-            return false;
-        }
-
-        foreach (Delegate handler in onPlayButtonClick.GetInvocationList())
-        {
-            if (handler.Target is BoostWindow)
-            {
-                return true;
-            }
-        }
-
-        return false;
     }
 }

@@ -211,8 +211,8 @@ public class QuasimodoActionController : MonoBehaviour
                 quasimodoMovement.LookAtRoom();
                 if (QuasimodoController.Instance.HasBaggage) LeaveBaggage();
                 // Junk is taken only with empty hands, from the first room in the queue. Any other
-                // room stop counts as a wrong click, including a successful baggage delivery.
-                if (quasimodoMovement.roomsToCheck.Count > 0 && quasimodoMovement.roomsToCheck[0].HasJunk && !QuasimodoController.Instance.HasOrderInHand && !QuasimodoController.Instance.HasBaggage)
+                // room stop without a bag counts as a wrong click; a bag stop is judged by LeaveBaggage.
+                else if (quasimodoMovement.roomsToCheck.Count > 0 && quasimodoMovement.roomsToCheck[0].HasJunk && !QuasimodoController.Instance.HasOrderInHand && !QuasimodoController.Instance.HasBaggage)
                 {
                     TakeJunk();
                     quasimodoMovement.roomsToCheck[0].SetFree();

@@ -48,6 +48,9 @@ public class RoomItem : Item
 
 	void Start()
 	{
+		// Ustawiamy cenę na hitboxie
+		gameObject.GetComponentInChildren<Text>().text = ItemPrice.ToString();
+
 		if (ItemController.level != null)
 		{
 			itemLevel = ItemController.level.CheckItemLevel(ItemId);
@@ -64,9 +67,6 @@ public class RoomItem : Item
 				gameObject.SetActive(false);
 			}
 		}
-
-		// Ustawiamy cenę na hitboxie
-		gameObject.GetComponentInChildren<Text>().text = ItemPrice.ToString();
 
 		// Ustawiamy HitBox na odpowiednim pokoju
 		if (itemLevel != ItemController.level.MaxItemLevel(ItemId))

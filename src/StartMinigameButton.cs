@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,7 +5,8 @@ using UnityEngine;
 /// </summary>
 public class StartMinigameButton : MonoBehaviour
 {
-    public static event Action onStartMinigame;
+    public delegate void startMinigame();
+    public static event startMinigame onStartMinigame;
 
     public void OnClick()
     {

@@ -29,12 +29,12 @@ public class TotalMoneyController : MonoBehaviour
 
     void OnEnable()
     {
-        MicropaymentsConfirmationController.onMicroBought += RefreshData;
+        UserSettings.onMoneyChange += RefreshData;
     }
 
     void OnDisable()
     {
-        MicropaymentsConfirmationController.onMicroBought -= RefreshData;
+        UserSettings.onMoneyChange -= RefreshData;
     }
 
     void Start()

@@ -436,7 +436,6 @@ public class UserSettings : MonoBehaviour
         PlayerPrefs.Save();
 
         //daily prize
-        if (FirstTimePlayer)
         {
             if (DailyLogins == 0)
             {

@@ -5,7 +5,7 @@ using Xunit;
 public class AchievementsTests : GameTest
 {
     [Fact]
-    public void ATapOnTheRatCountsTapRatAndWalksItOutAndBackIn()
+    public void ATapOnTheRatCountsTapRatAndWalksItOutAndBackAndATapOnTheWayDoesNothing()
     {
         Menu.Start();
         Transform rat = GameObject.Find("Rat").transform;
@@ -14,7 +14,7 @@ public class AchievementsTests : GameTest
         Assert.True(AchievementsController.Instance.GetAchievementInformation("TapRat").Achieved);
         Assert.False(rat.GetComponent<BoxCollider2D>().enabled);
 
-        Run("wait 6.1");
+        Run("wait 1", "click Rat", "wait 5.1");
         Assert.True(rat.position.x < start.x);
         Run("wait 2");
         Assert.Equal(start, rat.position);

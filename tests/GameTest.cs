@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -23,6 +24,8 @@ public abstract class GameTest : IDisposable
         foreach (Type type in typeof(Gameplay).Assembly.GetTypes())
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (typeof(Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
+        StandInStore.PayNextPurchase = false;
+        TutorialPlayController.IsActive = false;
         Console.SetOut(log);
     }
 
@@ -79,11 +82,10 @@ public abstract class GameTest : IDisposable
 
     protected int Logged(string line) => Regex.Matches(log.ToString(), Regex.Escape(line)).Count;
 
-    protected void AssertNoErrors() => Assert.DoesNotContain("Error:", log.ToString());
-
     public void Dispose()
     {
         Console.SetOut(console);
         File.Delete(prefsFile);
+        Assert.DoesNotContain("Error:", log.ToString());
     }
 }

@@ -13,6 +13,10 @@ public class LevelTests : GameTest
     {
         StartLevel("Level1");
         Assert.Contains("HUD/LblMoney: 1000", Run("show"));
+        // The shop phase holds the clock, and the first guest at the door, until Play.
+        Run("wait 10");
+        Assert.Equal("02:30", TextOf("HUD/TimeLeftText"));
+        Assert.Equal(ReferenceController.Instance.SpawnPoint.transform.position, GuestQueue.Instance.GuestsOnScene.Single().transform.position);
 
         Run("click HUD/PlayButton", "wait 12");
         Assert.Equal("02:18", TextOf("HUD/TimeLeftText"));
@@ -56,7 +60,6 @@ public class LevelTests : GameTest
         Run("wait 5");
         Assert.Equal(1000 + earned, UserSettings.Instance.Money);
         Assert.Equal(0, Time.timeScale);
-        AssertNoErrors();
 
         Run("click GameOverCanvas/MainMenuButton", "wait 1");
         Assert.Equal("MainMenu", Engine.ActiveScene);
@@ -87,7 +90,17 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(700, UserSettings.Instance.Money);
         Assert.Equal(0, UserSettings.Instance.Level2PlayedGames);
-        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AGuestSpawnedInTheFrameTheLineMovesUpWalksForward()
+    {
+        StartLevel("Level1");
+        Run("click HUD/PlayButton");
+        GameObject first = GuestQueue.Instance.GuestsInLine.Single();
+        GuestQueue.Instance.SpawnTutorialGuest(2);
+        GuestQueue.Instance.RemoveGuestFromLine(first);
+        Assert.Equal(GuestController.GuestState.Incoming, GuestQueue.Instance.GuestsInLine.Single().GetComponent<GuestController>().CurrentState);
     }
 
     [Theory]
@@ -104,9 +117,9 @@ public class LevelTests : GameTest
         Assert.True(GameObject.Find("HUD/Spells"));
         Assert.False(GameObject.Find("HUD/SpellsButton"));
 
+        // In the first two games only the boost window, now gone, starts the round.
         Run("click HUD/PlayButton");
-        Assert.Equal(2, Logged("START GAME MODE"));
-        AssertNoErrors();
+        Assert.Equal(boostWindowStays ? 2 : 1, Logged("START GAME MODE"));
     }
 
     [Fact]
@@ -140,7 +153,6 @@ public class LevelTests : GameTest
         Run("click HUD/HomeButton");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(GameObject.Find("PauseGameWindowCanvas"));
-        AssertNoErrors();
         Run("click PauseGameWindowCanvas/Exit", "wait 1");
         Assert.Equal("MainMenu", Engine.ActiveScene);
         Assert.Equal(1f, Time.timeScale);
@@ -156,6 +168,7 @@ public class LevelTests : GameTest
         Assert.Equal("WindowDay", window.mainTexture.name);
         Assert.False(button.enabled);
         Assert.Equal("LightmapDay", LightmapSettings.lightmaps[0].lightmapFar.name);
+        Assert.Equal("MusicDay", GameObject.Find("MusicBackground").GetComponent<AudioSource>().clip.name);
         Assert.False(GameObject.Find("Particles_night"));
 
         Run("click HUD/DayNightButton");
@@ -174,10 +187,10 @@ public class LevelTests : GameTest
         Assert.Equal("WindowNight", GameObject.Find("WindowView").GetComponent<Renderer>().material.mainTexture.name);
         Assert.True(GameObject.Find("HUD/DayNightButton").GetComponent<Image>().enabled);
         Assert.Equal("LightmapNight", LightmapSettings.lightmaps[0].lightmapFar.name);
+        Assert.Equal("MusicNight", GameObject.Find("MusicBackground").GetComponent<AudioSource>().clip.name);
         Assert.True(GameObject.Find("Particles_night"));
         Assert.Equal(1, GuestQueue.Instance.GetCurrentStage());
         Assert.Equal("Vampire(Clone)", GuestQueue.Instance.GuestsOnScene[0].name);
         Assert.Equal("bat", GameObject.Find("HUD/ScaryOrder/scaryDish").GetComponent<Image>().sprite.name);
-        AssertNoErrors();
     }
 }

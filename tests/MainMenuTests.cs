@@ -44,6 +44,8 @@ public class MainMenuTests : GameTest
             ids.Add("tutorial-" + step);
         foreach (string scene in new[] { "MainMenu", "Achievements", "Intro", "Level1", "Level2", "Level3", "Level4", "KettleGame", "MemoGame" })
         {
+            // Each scene starts as in a new process, without the tutorial flag that Level1 sets.
+            TutorialPlayController.IsActive = false;
             Menu.Start(scene);
             List<Component> components = Engine.Objects().SelectMany(o => o.GetComponents<Component>()).ToList();
             ids.UnionWith(components.OfType<TranslatedText>().Select(t => t.textID));
@@ -61,9 +63,10 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void TheDailyPrizeShowsTheDayAfterTheLastStartAndAddsItsCoins()
+    public void TheDailyPrizeShowsTheDayAfterTheLastStartAndAddsItsCoinsAlsoPastTheTutorial()
     {
         Menu.Start();
+        PlayerPrefs.SetInt("FirstTimePlayer", 1);
         PlayerPrefs.SetInt("DailyLogins", 1);
         PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-1).ToString());
         PlayerPrefs.Save();

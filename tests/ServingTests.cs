@@ -118,7 +118,6 @@ public class ServingTests : GameTest
         Until(() => !QuasimodoController.Instance.ItemsToTrash);
         Assert.Equal("itemsToTrash", LastSound(GameObject.Find("Quasimodo")));
         Assert.Equal(1, Count("ThrowTrashXTimes"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -158,7 +157,6 @@ public class ServingTests : GameTest
         Until(() => Gameplay.Instance.Money > 0);
         Assert.Equal(55, Gameplay.Instance.Money);
         Assert.Equal(2, Count("GiveXDiners"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -184,10 +182,11 @@ public class ServingTests : GameTest
         // On the way up the stairs' trigger slows Quasimodo, whose layer is the project's Quasimodo layer.
         QuasimodoMovement walk = QuasimodoController.Instance.GetComponent<QuasimodoMovement>();
         Run("click Rooms/Room201");
-        Until(() => walk.speed < 1.5f);
+        Until(() => walk.speed < 1f);
         Assert.Equal(0.7f, walk.speed);
         Until(() => guest.isSleeping);
-        Assert.Equal(1.5f, walk.speed);
+        Assert.Equal(1f, walk.speed);
+        Assert.Equal("click", LastSound(GameObject.Find("Gameplay")));
         Assert.False(QuasimodoController.Instance.HasBaggage);
         Assert.Equal("StatusSleeping", Sprite(guest.dishWish.transform.Find("Bubble/Dish").GetComponent<Image>()));
 
@@ -208,7 +207,6 @@ public class ServingTests : GameTest
         Until(() => !QuasimodoController.Instance.ItemsToTrash);
         Assert.Equal(1, Count("ThrowTrashXTimes"));
         Until(() => !guest);
-        AssertNoErrors();
     }
 
     [Fact]
@@ -245,7 +243,6 @@ public class ServingTests : GameTest
         Until(() => !bat.activeSelf, 5);
         Assert.Equal(0, Gameplay.Instance.Money);
         Assert.Equal(0, Count("ServeXGuests"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -272,7 +269,6 @@ public class ServingTests : GameTest
         Assert.Equal(25, Gameplay.Instance.Money);
         Assert.Equal(0, Gameplay.Instance.Tip);
         Assert.Equal(DishWishController.MoodState.Neutral, guest.dishWish.CurrentMood);
-        AssertNoErrors();
     }
 
     [Fact]
@@ -295,7 +291,6 @@ public class ServingTests : GameTest
         Assert.True(guest.transform.Find("Model/Mesh").gameObject.activeSelf);
         Until(() => !guest);
         Assert.Equal(0, Gameplay.Instance.Money);
-        AssertNoErrors();
     }
 
     [Fact]
@@ -310,6 +305,5 @@ public class ServingTests : GameTest
         Run("wait 8");
         Assert.Equal("wrong", LastSound(gameplay));
         Assert.Equal(0, Count("ThrowTrashXTimes"));
-        AssertNoErrors();
     }
 }

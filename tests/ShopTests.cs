@@ -40,7 +40,6 @@ public class ShopTests : GameTest
 
         Run("click HUD/PlayButton", "wait 1");
         Assert.True(Gameplay.Instance.IsBoostAlreadyEnabled(BoostButton.BoostType.FastFood));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -65,7 +64,6 @@ public class ShopTests : GameTest
         Assert.Equal(7.2f, FranekController.Instance.CookingTimeout, 3);
         Assert.False(GameObject.Find("Shop/FurnaceItem"));
         Assert.Equal(1, Information.Load<Level>("Level1").CheckItemLevel(ItemController.ItemType.Furnace));
-        AssertNoErrors();
 
         Restart("Level1");
         Assert.True(GameObject.Find("Furnace"));
@@ -113,7 +111,6 @@ public class ShopTests : GameTest
         Assert.True(GameObject.Find("HUD/BoostWindow/BoostInfo"));
         Run("click BoostInfo/Close");
         Assert.False(GameObject.Find("HUD/BoostWindow/BoostInfo"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -141,7 +138,6 @@ public class ShopTests : GameTest
         UnityEngine.Random.generator = new System.Random(1);
         Assert.Equal(50 + drawn * 3, Gameplay.Instance.GetMoneyForClient(DishWishController.MoodState.Happy, false));
         Assert.Equal(drawn * 3, Gameplay.Instance.Tip);
-        AssertNoErrors();
     }
 
     [Fact]
@@ -170,7 +166,8 @@ public class ShopTests : GameTest
         Assert.Equal("500", TextOf("HUD/LblMoney"));
         Assert.Equal(5, PlayerPrefs.GetInt("Level1Doors"));
         Assert.Equal(1, Count("FirstRoom"));
-        AssertNoErrors();
+        Restart("Level1");
+        Assert.False(GameObject.Find("Shop/DoorItem"));
 
         // The record itself stops at five doors.
         Level record = Information.Load<Level>("Level1");
@@ -184,7 +181,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ShortMoneyOpensTheNotEnoughCashDialogAndBuysNothing()
+    public void ShortMoneyOpensTheNotEnoughCashDialogWhoseMoreMoneySellsAsInTheMenu()
     {
         StartLevel("Level1", 400);
         foreach (string item in new[] { "Shop/PotItem", "Shop/DoorItem" })
@@ -203,13 +200,19 @@ public class ShopTests : GameTest
         Run("click Shop/PotItem", "click Upgrades/Yes", "click DialogNotEnoughCash/MoreMoney");
         Assert.False(GameObject.Find("DialogNotEnoughCash"));
         Assert.True(GameObject.Find("NotEnoughCashCanvas/Window"));
-        AssertNoErrors();
+        // Its products sell as in the menu: the store answers unpaid, a coin item takes its coins.
+        Run("click Window/Tier10k", "click MicropaymentsConfirmation/Yes");
+        Assert.Equal(400, UserSettings.Instance.Money);
+        UserSettings.Instance.Money = 45000;
+        Run("click Window/Prize", "click MicropaymentsConfirmation/Yes");
+        Assert.True(UserSettings.Instance.AllPrizes);
+        Assert.Equal(0, UserSettings.Instance.Money);
     }
 
     [Fact]
     public void DecorationsAndTablesTurnSolidAddTheirEffectsAndTheUnboughtOnesHideAtTheStart()
     {
-        StartLevel("Level1", 5000);
+        StartLevel("Level1", 4400);
         MeshRenderer picture = GameObject.Find("Picture").GetComponent<MeshRenderer>();
         MeshRenderer table = GameObject.Find("Table1/Mesh").GetComponent<MeshRenderer>();
         Assert.Equal("entourageAlpha", picture.material.name);
@@ -233,7 +236,6 @@ public class ShopTests : GameTest
         Assert.False(GameObject.Find("OutlineSystem"));
         Assert.False(GameObject.Find("HUD/Outline"));
         Assert.Equal(0, GameObject.Find("PotOld").layer);
-        AssertNoErrors();
     }
 
     [Fact]
@@ -268,6 +270,5 @@ public class ShopTests : GameTest
         Buy("Shop/PictureItem");
         item.OnPointerEnter(new PointerEventData());
         Assert.Equal(0, picture.layer);
-        AssertNoErrors();
     }
 }

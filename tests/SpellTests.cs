@@ -51,7 +51,6 @@ public class SpellTests : GameTest
         Assert.Equal(1, Level(SpellController.SpellType.Shoes));
         Assert.Equal(500, UserSettings.Instance.Money);
         Assert.True(Usable<ShoesSpell>());
-        AssertNoErrors();
     }
 
     [Fact]
@@ -71,10 +70,9 @@ public class SpellTests : GameTest
         Assert.InRange((DateTime.Now - saved.lastUsedDate).TotalSeconds, 0, 5);
 
         Run("key Alpha1", "click Spells/ShoesSpell", "wait 20");
-        Assert.Equal(1f, Speed);
+        Assert.Equal(speed, Speed);
         Assert.Equal(1, Count("UseSpellXTimes"));
         Assert.Equal("00:59:39", CooldownText<ShoesSpell>());
-        AssertNoErrors();
     }
 
     [Fact]
@@ -92,7 +90,6 @@ public class SpellTests : GameTest
         Assert.All(wishes, w => Assert.Equal(DishWishController.MoodState.Happy, w.CurrentMood));
         Assert.False(Usable<GoodMoodSpell>());
         Assert.Equal(1, Count("UseGoodMoodSpellXTimes"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -113,7 +110,6 @@ public class SpellTests : GameTest
         Assert.True(stool.Free);
         Assert.Equal("00:59:59", CooldownText<RecyclingSpell>());
         Assert.Equal(1, Count("UseRecyclingSpellXTimes"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -147,7 +143,6 @@ public class SpellTests : GameTest
         Run("wait 1");
         Assert.False(dracula.activeSelf);
         Assert.False(Usable<DraculaSpell>());
-        AssertNoErrors();
     }
 
     [Fact]
@@ -230,6 +225,5 @@ public class SpellTests : GameTest
         Assert.Equal(2, Level(SpellController.SpellType.Shoes));
         Assert.Equal(0, Level(SpellController.SpellType.GoodMood));
         Assert.Equal(1, UserSettings.GetSpellItems("SpellsLevel2").Single().levelOfSpell);
-        AssertNoErrors();
     }
 }

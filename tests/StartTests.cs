@@ -64,8 +64,9 @@ public class StartTests : GameTest
         Assert.Equal("0", Pref("Money"));
         Assert.Equal("1", Pref("DailyLogins"));
         Assert.NotNull(Pref("SpellItems"));
-        Run("click AddCashButtonDev");
-        Assert.Contains("Canvas/Money: 100000", Run("show"));
+        Assert.False(GameObject.Find("AddCashButtonDev"));
+        PlayerPrefs.SetInt("Money", 100000);
+        PlayerPrefs.Save();
 
         Menu.Start();
         Assert.Contains("Canvas/Money: 100000", Run("show"));
@@ -80,6 +81,7 @@ public class StartTests : GameTest
         Menu.Start();
         Run("click Levels/Buttons/Level2", "click Confirmation/Panel/yes", "click Rat");
         Assert.Equal(5000, UserSettings.Instance.Money);
+        Assert.Contains("Canvas/Money: 5000", Run("show"));
         Assert.False(GameObject.Find("Levels/Confirmation"));
 
         Menu.Start();

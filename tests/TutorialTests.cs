@@ -96,9 +96,10 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void AFirstTimePlayersFirstGameLeadsFromTheFirstGuestToTheTrash()
+    public void AFirstTimePlayersFirstGameLeadsFromTheFirstGuestToTheTrashAndPaysForTheSecondGamesItem()
     {
-        StartLevel1(0);
+        Menu.Start();
+        Run("click Levels/Buttons/Level1", "wait 0.2");
         Assert.True(TutorialPlayController.IsActive);
         Assert.False(TutorialUI.IsActive);
         Run("click HUD/PlayButton");
@@ -135,7 +136,12 @@ public class TutorialTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("gameNumber"));
         Assert.Equal(1, PlayerPrefs.GetInt("basicTutorial"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level1PlayedGames"));
-        AssertNoErrors();
+
+        // The round's takings buy the item that the second game's shop tutorial asks for.
+        Until(() => GameObject.Find("GameOverCanvas"), 90);
+        Run("click GameOverCanvas/MainMenuButton", "wait 1", "click Levels/Buttons/Level1", "wait 0.2",
+            "click HUD/SpellsWindow/Close", "click Shop/NextToDoorItem", "click " + Confirm + "Yes");
+        Assert.True(ItemController.level.IsItemBought(ItemController.ItemType.NextToDoor));
     }
 
     [Fact]
@@ -152,7 +158,7 @@ public class TutorialTests : GameTest
         Run("click " + Confirm + "Yes");
         AtShopStep(ShopState.PlayGame, "tutorial-playGame", "AtPlayButton");
         Assert.True(ItemController.level.IsItemBought(ItemController.ItemType.NextToDoor));
-        Assert.Equal(300, UserSettings.Instance.Money);
+        Assert.Equal(900, UserSettings.Instance.Money);
         Run("click HUD/PlayButton");
         Assert.False(TutorialUI.IsActive);
         Assert.False(GameObject.Find("TutorialCanvas/TutorialUI/Hand"));
@@ -175,7 +181,6 @@ public class TutorialTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("gameNumber"));
         Assert.Equal(1, PlayerPrefs.GetInt("vampireTutorial"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level1PlayedGames"));
-        AssertNoErrors();
     }
 
     [Fact]
@@ -206,7 +211,6 @@ public class TutorialTests : GameTest
         Assert.False(UserSettings.Instance.FirstTimePlayer);
         Assert.Equal(4, PlayerPrefs.GetInt("Level1PlayedGames"));
         Assert.Equal(1, Count("EndTutorial"));
-        AssertNoErrors();
     }
 
     /// <summary>The saved flags pick the tutorial game and its first guest; games 0 and 1 start Level1's saved

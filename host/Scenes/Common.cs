@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -33,5 +34,30 @@ public static partial class Scenes
             achievements.achievements.Add(new AchievementInformation { name = name, MinimumValueToGainAchievement = minimum, AchievementPrize = prize });
         }
         SceneKit.Add<LanguageController>("LanguageController");
+    }
+
+    /// <summary>A UI text that TranslatedText fills with the string of the current language.</summary>
+    private static Text MenuText(string name, Transform parent, string textID)
+    {
+        Text text = SceneKit.Text(name, parent);
+        text.gameObject.AddComponent<TranslatedText>().textID = textID;
+        return text;
+    }
+
+    /// <summary>A volume row: child(0) holds ten points, each showing its child(0) while the volume reaches it.</summary>
+    private static void MenuTuner(Transform parent, string name, MusicTuner.MusicType type, string textID)
+    {
+        GameObject row = SceneKit.Object(name, parent);
+        Transform points = SceneKit.Object("Points", row.transform).transform;
+        for (int i = 1; i <= 10; i++)
+        {
+            GameObject point = SceneKit.Object("Point" + i, points);
+            SceneKit.Add<Image>("On", point.transform);
+        }
+        MusicTuner tuner = row.AddComponent<MusicTuner>();
+        tuner.musicType = type;
+        MenuText("Label", row.transform, textID);
+        SceneKit.Button("Down", row.transform, tuner, "VolumeDown");
+        SceneKit.Button("Up", row.transform, tuner, "VolumeUp");
     }
 }

@@ -53,10 +53,10 @@ public static partial class Scenes
         MinigameStartButton(canvas);
 
         GameObject gameOver = SceneKit.Object("GameOver", canvas);
-        MinigameLabel(gameOver.transform, "GameOverTitle", "gameOver");
-        MinigameLabel(SceneKit.Button("RestartButton", gameOver.transform, kettle, "RestartGame").transform, "Label", "playAgain");
-        MinigameLabel(SceneKit.Button("MainMenuButton", gameOver.transform, kettle, "GoToMainMenu").transform, "Label", "mainMenu");
-        MinigameLabel(SceneKit.Button("AchievementsButton", gameOver.transform, kettle, "GoToAchievments").transform, "Label", "achievements");
+        MenuText("GameOverTitle", gameOver.transform, "gameOver");
+        MenuText("Label", SceneKit.Button("RestartButton", gameOver.transform, kettle, "RestartGame").transform, "playAgain");
+        MenuText("Label", SceneKit.Button("MainMenuButton", gameOver.transform, kettle, "GoToMainMenu").transform, "mainMenu");
+        MenuText("Label", SceneKit.Button("AchievementsButton", gameOver.transform, kettle, "GoToAchievments").transform, "achievements");
         kettle.GameOver = gameOver;
 
         kettle.pauseGameController = MinigamePauseWindow(canvas, kettle, "PauseGame", "GoToMainMenu");
@@ -75,7 +75,7 @@ public static partial class Scenes
     {
         Button start = SceneKit.Button("StartButton", canvas);
         start.onClick.AddPersistentListener(start.gameObject.AddComponent<StartMinigameButton>(), "OnClick");
-        MinigameLabel(start.transform, "Label", "start");
+        MenuText("Label", start.transform, "start");
     }
 
     /// <summary>The pause window (it hides itself in Start): continue toggles the game's pause, exit goes to the menu.</summary>
@@ -86,17 +86,9 @@ public static partial class Scenes
         click.clip = SceneKit.Art<AudioClip>("click");
         PauseGameController controller = window.AddComponent<PauseGameController>();
         SceneKit.Set(controller, "clickSound", click);
-        MinigameLabel(window.transform, "PauseTitle", "pause");
-        MinigameLabel(SceneKit.Button("ContinueButton", window.transform, game, pause).transform, "Label", "continue");
-        MinigameLabel(SceneKit.Button("ExitButton", window.transform, game, exit).transform, "Label", "mainMenu");
+        MenuText("PauseTitle", window.transform, "pause");
+        MenuText("Label", SceneKit.Button("ContinueButton", window.transform, game, pause).transform, "continue");
+        MenuText("Label", SceneKit.Button("ExitButton", window.transform, game, exit).transform, "mainMenu");
         return controller;
-    }
-
-    /// <summary>A UI text relabelled by TranslatedText from the language file.</summary>
-    private static Text MinigameLabel(Transform parent, string name, string textId)
-    {
-        Text text = SceneKit.Text(name, parent);
-        text.gameObject.AddComponent<TranslatedText>().textID = textId;
-        return text;
     }
 }

@@ -153,7 +153,7 @@ public static partial class Scenes
     }
 
     /// <summary>The pause window with its four buttons, the options window (music and sound volume) and the
-    /// not-enough-cash window that "more money" opens.</summary>
+    /// menu's micropayments window that "more money" opens.</summary>
     private static void LevelPauseWindows(ReferenceController reference)
     {
         Canvas pause = SceneKit.Add<Canvas>("PauseGameWindowCanvas");
@@ -168,24 +168,11 @@ public static partial class Scenes
         OptionWindowController optionWindow = options.gameObject.AddComponent<OptionWindowController>();
         SceneKit.Set(optionWindow, "clickSound", options.gameObject.AddComponent<AudioSource>());
         SceneKit.Set(optionWindow, "noButton", SceneKit.Button("No", options.transform).gameObject);
-        foreach ((string name, MusicTuner.MusicType type) in new[] { ("Music", MusicTuner.MusicType.Background), ("Sounds", MusicTuner.MusicType.SFX) })
-        {
-            MusicTuner tuner = SceneKit.Add<MusicTuner>(name, options.transform);
-            tuner.musicType = type;
-            Transform volumePoints = SceneKit.Object("Points", tuner.transform).transform;
-            for (int i = 1; i <= 10; i++)
-                SceneKit.Object("On", SceneKit.Object("Point" + i, volumePoints).transform);
-            SceneKit.Button("Up", tuner.transform, tuner, "VolumeUp");
-            SceneKit.Button("Down", tuner.transform, tuner, "VolumeDown");
-        }
+        MenuTuner(options.transform, "Music", MusicTuner.MusicType.Background, "music");
+        MenuTuner(options.transform, "Sounds", MusicTuner.MusicType.SFX, "sounds");
         reference.CanvasOptions = optionWindow;
 
-        Canvas cash = SceneKit.Add<Canvas>("NotEnoughCashCanvas");
-        NotEnoughCashWIndowController cashWindow = cash.gameObject.AddComponent<NotEnoughCashWIndowController>();
-        GameObject cashPanel = SceneKit.Object("Window", cash.transform);
-        SceneKit.Button("Close", cashPanel.transform, cashWindow, "HideWindow");
-        cashPanel.SetActive(false);
-        reference.CanvasNotEnoughCashCanvas = cashWindow;
+        reference.CanvasNotEnoughCashCanvas = MenuShop("NotEnoughCashCanvas");
     }
 
     /// <summary>An object with a box collider, named as the clicks on it compare names.</summary>

@@ -15,7 +15,7 @@ public static partial class Scenes
     private static readonly (ItemController.ItemType type, int price)[] LevelItemPrices =
     {
         (ItemController.ItemType.Pot, 1000), (ItemController.ItemType.Furnace, 1500), (ItemController.ItemType.LeftItem, 800),
-        (ItemController.ItemType.RightItem, 800), (ItemController.ItemType.Picture, 600), (ItemController.ItemType.NextToDoor, 700),
+        (ItemController.ItemType.RightItem, 800), (ItemController.ItemType.Picture, 600), (ItemController.ItemType.NextToDoor, 100),
         (ItemController.ItemType.BigItem, 1200), (ItemController.ItemType.Other, 500), (ItemController.ItemType.Table1, 2000),
         (ItemController.ItemType.Table2, 3000),
     };
@@ -44,11 +44,11 @@ public static partial class Scenes
             boost.TypeOfBoost = type;
             boost.Price = price;
             SceneKit.Text("Price", button.transform);
-            SceneKit.Text("Label", button.transform, type.ToString()).gameObject.AddComponent<TranslatedText>().textID = "boost" + type;
+            MenuText("Label", button.transform, "boost" + type);
         }
         GameObject boostInfo = SceneKit.Object("BoostInfo", boostWindow.transform);
         BoostInfoWIndowController infoWindow = boostInfo.AddComponent<BoostInfoWIndowController>();
-        SceneKit.Text("Text", boostInfo.transform).gameObject.AddComponent<TranslatedText>().textID = "boostsInfo";
+        MenuText("Text", boostInfo.transform, "boostsInfo");
         SceneKit.Button("Close", boostInfo.transform, infoWindow, "HideWindow");
         SceneKit.Button("InfoButton", boostWindow.transform, infoWindow, "ShowWindow");
 
@@ -136,10 +136,8 @@ public static partial class Scenes
         storeWindow.itemBoughtSound = SceneKit.Art<AudioClip>("itemBought");
         Transform panel = SceneKit.Object("Panel", store.transform).transform;
         StoreUpgradesWindow upgrades = SceneKit.Object("Upgrades", panel).AddComponent<StoreUpgradesWindow>();
-        upgrades.Name = SceneKit.Text("Name", upgrades.transform);
-        upgrades.Name.gameObject.AddComponent<TranslatedText>().textID = "upgradePot";
-        upgrades.Description = SceneKit.Text("Description", upgrades.transform);
-        upgrades.Description.gameObject.AddComponent<TranslatedText>().textID = "PotDescription";
+        upgrades.Name = MenuText("Name", upgrades.transform, "upgradePot");
+        upgrades.Description = MenuText("Description", upgrades.transform, "PotDescription");
         upgrades.price = SceneKit.Text("Price", upgrades.transform);
         upgrades.image = SceneKit.Add<Image>("Image", upgrades.transform);
         upgrades.yes = SceneKit.Button("Yes", upgrades.transform);

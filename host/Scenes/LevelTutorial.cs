@@ -66,7 +66,7 @@ public static partial class Scenes
     private static void LevelTutorialDescription(Transform parent, string firstTextId)
     {
         GameObject description = SceneKit.Object("Description", parent);
-        SceneKit.Text("Text", description.transform).gameObject.AddComponent<TranslatedText>().textID = firstTextId;
+        MenuText("Text", description.transform, firstTextId);
         description.SetActive(false);
     }
 }

@@ -246,7 +246,7 @@ public static partial class Scenes
         waiter.Trash = SceneKit.Object("TrashIcon", icons.transform);
 
         QuasimodoMovement movement = quasimodo.AddComponent<QuasimodoMovement>();
-        movement.speed = 1.5f;
+        movement.speed = 1f;
         movement.rotationSpeed = 10f;
         movement.CanvasIcons = icons;
         quasimodo.AddComponent<QuasimodoActionController>();

@@ -13,7 +13,6 @@ public static partial class Scenes
         Camera introCamera = SceneKit.MainCamera();
         LevelManager();
         Settings();
-        SceneKit.Add<Purchaser>("Purchaser");
 
         AudioSource music = SceneKit.Add<AudioSource>("MusicBackgroundMainMenu");
         music.clip = SceneKit.Art<AudioClip>("MainMenuMusic");
@@ -26,7 +25,7 @@ public static partial class Scenes
 
         GameObject dracula = MenuDracula();
         MenuRat();
-        NotEnoughCashWIndowController shop = MenuShop();
+        NotEnoughCashWIndowController shop = MenuShop("CanvasNotEnoughCash");
 
         Canvas canvas = SceneKit.Add<Canvas>("Canvas");
         canvas.gameObject.SetActive(false);
@@ -75,14 +74,6 @@ public static partial class Scenes
         SceneKit.Set(cameraEvents, "NextCameraUI", menuCamera);
     }
 
-    /// <summary>A UI text that TranslatedText fills with the string of the current language.</summary>
-    private static Text MenuText(string name, Transform parent, string textID)
-    {
-        Text text = SceneKit.Text(name, parent);
-        text.gameObject.AddComponent<TranslatedText>().textID = textID;
-        return text;
-    }
-
     /// <summary>Dracula next to the sign: looks up on "PatrzyGora", then vanishes in a puff of particles.</summary>
     private static GameObject MenuDracula()
     {
@@ -119,10 +110,12 @@ public static partial class Scenes
         minigame.ratFootstep = SceneKit.Art<AudioClip>("RatFootstep");
     }
 
-    /// <summary>The micropayments window on its own canvas: the store's products and the coin-paid ones, each asked for by the confirmation.</summary>
-    private static NotEnoughCashWIndowController MenuShop()
+    /// <summary>The micropayments window on its own canvas (the menu's and a level's): the store's products and the
+    /// coin-paid ones, each asked for by the confirmation, and the Purchaser that sells them.</summary>
+    private static NotEnoughCashWIndowController MenuShop(string canvasName)
     {
-        Canvas canvas = SceneKit.Add<Canvas>("CanvasNotEnoughCash");
+        SceneKit.Add<Purchaser>("Purchaser");
+        Canvas canvas = SceneKit.Add<Canvas>(canvasName);
         NotEnoughCashWIndowController shop = canvas.gameObject.AddComponent<NotEnoughCashWIndowController>();
         GameObject window = SceneKit.Object("Window", canvas.transform);
         window.SetActive(false);
@@ -197,23 +190,6 @@ public static partial class Scenes
         MenuTuner(window.transform, "Music", MusicTuner.MusicType.Background, "music");
         MenuTuner(window.transform, "Sounds", MusicTuner.MusicType.SFX, "sounds");
         MenuText("Label", SceneKit.Button("OptionsButton", ui, options, "ShowWindow").transform, "options");
-    }
-
-    /// <summary>A volume row: child(0) holds ten points, each showing its child(0) while the volume reaches it.</summary>
-    private static void MenuTuner(Transform parent, string name, MusicTuner.MusicType type, string textID)
-    {
-        GameObject row = SceneKit.Object(name, parent);
-        Transform points = SceneKit.Object("Points", row.transform).transform;
-        for (int i = 1; i <= 10; i++)
-        {
-            GameObject point = SceneKit.Object("Point" + i, points);
-            SceneKit.Add<Image>("On", point.transform);
-        }
-        MusicTuner tuner = row.AddComponent<MusicTuner>();
-        tuner.musicType = type;
-        MenuText("Label", row.transform, textID);
-        SceneKit.Button("Down", row.transform, tuner, "VolumeDown");
-        SceneKit.Button("Up", row.transform, tuner, "VolumeUp");
     }
 
     /// <summary>

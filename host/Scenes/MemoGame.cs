@@ -52,14 +52,14 @@ public static partial class Scenes
         }
 
         GameObject gameOver = SceneKit.Object("GameOver", canvas);
-        MinigameLabel(gameOver.transform, "GameOverTitle", "gameOver");
-        MinigameLabel(gameOver.transform, "ScoreLabel", "score");
+        MenuText("GameOverTitle", gameOver.transform, "gameOver");
+        MenuText("ScoreLabel", gameOver.transform, "score");
         memo.ScoreText = SceneKit.Text("Score", gameOver.transform);
-        MinigameLabel(gameOver.transform, "BestScoreLabel", "bestScore");
+        MenuText("BestScoreLabel", gameOver.transform, "bestScore");
         memo.BestScoreText = SceneKit.Text("BestScore", gameOver.transform);
         memo.GoldText = SceneKit.Text("Gold", gameOver.transform);
-        MinigameLabel(SceneKit.Button("RestartButton", gameOver.transform, memo, "RestartGame").transform, "Label", "playAgain");
-        MinigameLabel(SceneKit.Button("MainMenuButton", gameOver.transform, memo, "GoToMainMenu").transform, "Label", "mainMenu");
+        MenuText("Label", SceneKit.Button("RestartButton", gameOver.transform, memo, "RestartGame").transform, "playAgain");
+        MenuText("Label", SceneKit.Button("MainMenuButton", gameOver.transform, memo, "GoToMainMenu").transform, "mainMenu");
         memo.GameOver = gameOver;
 
         MinigamePauseWindow(canvas, memo, "PauseGame", "GoToMainMenu");

@@ -26,16 +26,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         /// <summary>What the editor does when a method is chosen for the event in the inspector.</summary>
         public void AddPersistentListener(Object target, string methodName)
         {

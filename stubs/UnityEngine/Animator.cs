@@ -11,7 +11,6 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public List<AnimatorState> states = new List<AnimatorState>();
-        public List<AnimatorTransition> anyStateTransitions = new List<AnimatorTransition>();
         public List<string> layers = new List<string> { "Base Layer" };
 
         public AnimatorState State(string name, float length, params StateMachineBehaviour[] behaviours)
@@ -111,7 +110,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
@@ -146,7 +144,7 @@ namespace UnityEngine
                 if (e.time >= before && e.time < timeInState || e.time == 0 && before == 0) Engine.SendMessage(gameObject, e.functionName);
             if (current == null) return;
             foreach (StateMachineBehaviour b in current.behaviours) b.OnStateUpdate(this, Info, 0);
-            AnimatorTransition next = runtimeAnimatorController.anyStateTransitions.Concat(current.transitions).FirstOrDefault(Ready);
+            AnimatorTransition next = current.transitions.FirstOrDefault(Ready);
             if (next != null)
             {
                 if (!next.exitTime && !next.isBool) triggers.Remove(next.parameter);

@@ -53,16 +53,16 @@ namespace UnityEngine
             return axes.TryGetValue(axisName, out float value) ? value : 0f;
         }
 
-        internal static void PressKey(KeyCode key) { keysDown.Add(key); }
+        public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
-        internal static void Click(Vector3 position, int button)
+        public static void Click(Vector3 position, int button)
         {
             mousePosition = position;
             buttonsDown.Add(button);
             buttonsUp.Add(button);
         }
 
-        internal static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         internal static void EndFrame()
         {
@@ -81,7 +81,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
+        public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -156,7 +156,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        LinuxPlayer, OSXPlayer, IPhonePlayer, Android, WindowsPlayer
+        LinuxPlayer, OSXPlayer, IPhonePlayer
     }
 
     public enum SystemLanguage
@@ -175,7 +175,7 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None, Locked, Confined
+        None, Locked
     }
 
     public static class Cursor

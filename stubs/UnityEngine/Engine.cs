@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
 
-[assembly: InternalsVisibleTo("Host")]
 [assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine

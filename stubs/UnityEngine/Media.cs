@@ -38,7 +38,6 @@ namespace UnityEngine
         [SerializeField] private AudioClip clipField;
         [SerializeField] private float volumeField = 1f;
         public bool loop;
-        public bool playOnAwake;
         private bool paused;
 
         public AudioClip clip { get { return clipField; } set { clipField = value; } }

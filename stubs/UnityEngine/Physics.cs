@@ -150,7 +150,7 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 
         /// <summary>Names a user layer as the project's tag and layer settings do.</summary>
-        internal static void SetLayerName(int layer, string layerName)
+        public static void SetLayerName(int layer, string layerName)
         {
             while (names.Count <= layer) names.Add("");
             names[layer] = layerName;
