@@ -46,7 +46,6 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.Save();
         UnityEngine.Random.generator = random ?? new System.Random(5);
         LevelManager.ShowLevels = false;
-        TutorialPlayController.IsActive = false;
         Restart(scene);
     }
 

@@ -35,7 +35,6 @@ public class TutorialTests : GameTest
         }
         PlayerPrefs.Save();
         UnityEngine.Random.generator = new System.Random(5);
-        TutorialPlayController.IsActive = false;
         Restart("Level1");
     }
 
