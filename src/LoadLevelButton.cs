@@ -26,9 +26,9 @@ public class LoadLevelButton : MonoBehaviour
     {
         get
         {
-            // Level1 and any non-level scene such as a minigame or menu are always loadable, so
-            // they never need prevLevel or thisLevel.
-            if (LvlName == "Level1" || !LvlName.Contains("Level"))
+            // Every scene but the buyable stages Level2 to Level4 (Level1, a minigame, a menu) is
+            // always loadable, so they never need prevLevel or thisLevel.
+            if (LvlName != "Level2" && LvlName != "Level3" && LvlName != "Level4")
             {
                 return true;
             }

@@ -18,13 +18,13 @@ public class RowAchievement : MonoBehaviour {
 	/// Sets the description and cash. Don't show Notification Icon and show not a prize image but trophy image.
 	/// </summary>
 	void Start () {
-		DebugHelper.Log (" ### " + Achievement.name);
 		InitializeFields ();
-		LanguageController languageContoller = FindObjectOfType<LanguageController> ();
-		string description = languageContoller.UpdateText (Achievement.descriptionId);
 
 		if(Achievement != null)
 		{
+			DebugHelper.Log (" ### " + Achievement.name);
+			LanguageController languageContoller = FindObjectOfType<LanguageController> ();
+			string description = languageContoller.UpdateText (Achievement.descriptionId);
 			Cash.text = Achievement.AchievementPrize.ToString();
 			Description.text = description;
 

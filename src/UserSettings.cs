@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
+using System.Globalization;
 using Stores;
 
 
@@ -59,7 +60,7 @@ public class UserSettings : MonoBehaviour
                     Level level1 = new Level("Level1");
                     Information.Update("Level1", level1);
                 }
-                UserSettings.Instance.Level1PlayedGames = 0;
+                PlayerPrefs.SetInt("Level1PlayedGames", 0);
                 this.GameNumber = 0;
                 this.BuildVersion = buildVersion;
             }
@@ -106,7 +107,7 @@ public class UserSettings : MonoBehaviour
             // Without a stored date, now is returned, which reads as "opened today".
             if (PlayerPrefs.GetString("LastOpened") != string.Empty)
             {
-                return Convert.ToDateTime(PlayerPrefs.GetString("LastOpened"));
+                return Convert.ToDateTime(PlayerPrefs.GetString("LastOpened"), CultureInfo.InvariantCulture);
             }
             else
             {
@@ -116,7 +117,7 @@ public class UserSettings : MonoBehaviour
 
         set
         {
-            PlayerPrefs.SetString("LastOpened", value.ToString());
+            PlayerPrefs.SetString("LastOpened", value.ToString(CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
         }
     }
@@ -403,13 +404,13 @@ public class UserSettings : MonoBehaviour
 
             if (ResetLastOpenedToYesterday)
             {
-                PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-1).ToString());
+                PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
 
             if (ResetLastOpenedToBeforeYesterday)
             {
-                PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-2).ToString());
+                PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
         }
@@ -440,6 +441,7 @@ public class UserSettings : MonoBehaviour
             if (DailyLogins == 0)
             {
                 PlayerPrefs.SetInt("DailyLogins", 1);
+                PlayerPrefs.SetString("LastOpened", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
             else
@@ -465,9 +467,9 @@ public class UserSettings : MonoBehaviour
                     ShowPrize = false;
                     PlayerPrefs.SetInt("DailyLogins", 0);
                 }
-                // The date is stored with the culture's default format and read back with
-                // Convert.ToDateTime, so both sides depend on the same culture.
-                PlayerPrefs.SetString("LastOpened", System.DateTime.Now.ToString());
+                // The date is stored and read back in the invariant culture, so a change of the
+                // device's language or region between two starts does not break it.
+                PlayerPrefs.SetString("LastOpened", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.Save();
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -68,7 +69,7 @@ public class MainMenuTests : GameTest
         Menu.Start();
         PlayerPrefs.SetInt("FirstTimePlayer", 1);
         PlayerPrefs.SetInt("DailyLogins", 1);
-        PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-1).ToString());
+        PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
 
         Menu.Start();
@@ -82,16 +83,26 @@ public class MainMenuTests : GameTest
     [Fact]
     public void TheLoginStreakHoldsOnTheSameDayAndBreaksAfterAMissedDay()
     {
+        // The first start that counts keeps its day, which a start under another region's culture reads back.
+        CultureInfo culture = CultureInfo.CurrentCulture;
         Menu.Start();
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Menu.Start();
+        Assert.NotEqual("", PlayerPrefs.GetString("LastOpened"));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        Menu.Start();
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(1, UserSettings.Instance.DailyLogins);
+
         PlayerPrefs.SetInt("DailyLogins", 3);
-        PlayerPrefs.SetString("LastOpened", DateTime.Now.ToString());
+        PlayerPrefs.SetString("LastOpened", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
         Menu.Start();
         Assert.False(UserSettings.Instance.ShowPrize);
         Assert.Equal(3, UserSettings.Instance.DailyLogins);
         Assert.False(GameObject.Find("DailyPrize"));
 
-        PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetString("LastOpened", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
         Menu.Start();
         Assert.False(UserSettings.Instance.ShowPrize);
