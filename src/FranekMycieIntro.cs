@@ -48,10 +48,11 @@ public class FranekMycieIntro : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The clean particle effect is a child, so it is activated and played just before the parent
-	/// is deactivated.
+	/// The clean particle effect is a child, so it is moved up beside the figure and played there
+	/// before the figure is deactivated.
 	/// </summary>
 	public void HideFranek(){
+		clean.transform.SetParent ( transform.parent );
 		clean.gameObject.SetActive ( true );
 		clean.Play ();
 		gameObject.SetActive ( false );

@@ -59,8 +59,8 @@ public class GuestAnimatorState: StateMachineBehaviour
     }
     else if ( stateInfo.IsName("Scared") )
     {
-      // A Scared animator may sit on the guest or on a child of it; both parent branches do the
-      // same.
+      // A Scared animator may sit on a child of the guest or on the guest itself, which may have
+      // an untagged parent of its own.
       if ( animator.transform.parent!=null )
       {
         if ( animator.transform.parent.gameObject.tag=="Guest" )
@@ -69,7 +69,7 @@ public class GuestAnimatorState: StateMachineBehaviour
         }
         else
         {
-          animator.transform.parent.gameObject.GetComponent<GuestController>().LeaveScene();
+          animator.gameObject.GetComponent<GuestController>().LeaveScene();
         }
       }
       else

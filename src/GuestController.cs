@@ -222,7 +222,7 @@ public class GuestController : MonoBehaviour {
 					if (lookposition != null)
 					{
 						transform.LookAt(lookposition.transform.position);
-						transform.rotation = new Quaternion(0, transform.rotation.y, transform.rotation.z, transform.rotation.w);
+						transform.rotation = Quaternion.LookRotation(new Vector3(transform.forward.x, 0, transform.forward.z));
 					}
 
 					//SprawdÅº czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu

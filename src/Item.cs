@@ -180,9 +180,9 @@ public class Item : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
     public void Buy()
     { 
-        ShowParticles();
         if (UserSettings.Instance.Money >= price)
         {
+            ShowParticles();
             Debug.Log("Kupuje przedmiot: " + ItemId);
             purchased = true;
             UserSettings.Instance.SubtractMoney(price);

@@ -18,43 +18,42 @@ public class MaterialChanger : MonoBehaviour
 		{
 			MeshRenderer mesh = meshesToChangeMaterial[i];
 
-			// A null entry stops the whole loop, not just the skip; meshes after it stay
-			// unchanged.
+			// A null entry is skipped; the meshes after it are still changed.
 			if (mesh == null)
 			{
-				return;
+				continue;
 			}
 
 			// The "diffuse" check is case-sensitive, unlike the prefix checks that follow it here.
-			if (mesh.material.ToString().StartsWith("diffuse"))
+			if (mesh.sharedMaterial.ToString().StartsWith("diffuse"))
 			{
 				mesh.material = TextureManager.Instance.diffuseSolnomex;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("addons"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("addons"))
 			{
 				mesh.material = TextureManager.Instance.Addons;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("alphas"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("alphas"))
 			{
 				mesh.material = TextureManager.Instance.Alphas;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("entourage"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("entourage"))
 			{
 				mesh.material = TextureManager.Instance.entourage;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("kwiaty"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("kwiaty"))
 			{
 				mesh.material = TextureManager.Instance.kwiaty;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("dzbany"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("dzbany"))
 			{
 				mesh.material = TextureManager.Instance.dzbany;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("pufki"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("pufki"))
 			{
 				mesh.material = TextureManager.Instance.pufki;
 			}
-			else if (mesh.material.ToString().ToLower().StartsWith("stol"))
+			else if (mesh.sharedMaterial.ToString().ToLower().StartsWith("stol"))
 			{
 				mesh.material = TextureManager.Instance.stoly;
 			}
@@ -75,38 +74,38 @@ public class MaterialChanger : MonoBehaviour
 
 			if (mesh == null)
 			{
-				return;
+				continue;
 			}
 
-			if (mesh.material.ToString().StartsWith("diffuse"))
+			if (mesh.sharedMaterial.ToString().StartsWith("diffuse"))
 			{
 				mesh.material = TextureManager.Instance.diffuseSolnomexAlpha;
 			}
-			else if (mesh.material.ToString().StartsWith("Addons"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("Addons"))
 			{
 				mesh.material = TextureManager.Instance.AddonsAlpha;
 			}
-			else if (mesh.material.ToString().StartsWith("Alphas"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("Alphas"))
 			{
 				mesh.material = TextureManager.Instance.AlphasAlpha;
 			}
-			else if (mesh.material.ToString().StartsWith("entourage"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("entourage"))
 			{
 				mesh.material = TextureManager.Instance.entourageAlpha;
 			}
-			else if (mesh.material.ToString().StartsWith("kwiaty"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("kwiaty"))
 			{
 				mesh.material = TextureManager.Instance.kwiaty_alpha;
 			}
-			else if (mesh.material.ToString().StartsWith("dzbany"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("dzbany"))
 			{
 				mesh.material = TextureManager.Instance.dzbany_alpha;
 			}
-			else if (mesh.material.ToString().StartsWith("pufki"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("pufki"))
 			{
 				mesh.material = TextureManager.Instance.pufki_alpha;
 			}
-			else if (mesh.material.ToString().StartsWith("stol"))
+			else if (mesh.sharedMaterial.ToString().StartsWith("stol"))
 			{
 				mesh.material = TextureManager.Instance.stoly_alpha;
 			}

@@ -293,8 +293,10 @@ public class QuasimodoMovement : MonoBehaviour
 
         var currentMarker    = MarkerPoints.Find(x => x.GetComponent<MarkerPointController>().Order == currentMarkerPoint);
         // The current point is first in the path, so GoToNextPointOnUpdate drops it before
-        // walking.
+        // walking; the target is reset to where the character stands, since a look at a room
+        // may have left it on the room marker.
         MidMarkerPoints.Add(currentMarker);
+        _targetPosition      = transform.position;
 
         // Which branch runs depends on the prefix of the marker's enum name.
         if (marker.Order.ToString().StartsWith("Room1"))

@@ -86,13 +86,11 @@ public class RoomController : MonoBehaviour
 
                             if (guestWhichNeedRoom != null)
                             {
-                                Gameplay.Instance.PlayClickSound();
-                                TakeGuestToRoom(guestWhichNeedRoom);
-                                takeGuest = true;
-
                                 if (!IfTutorialIsActiveHideHand(TutorialPlayController.TutorialState.Door))
                                 {
-
+                                    Gameplay.Instance.PlayClickSound();
+                                    TakeGuestToRoom(guestWhichNeedRoom);
+                                    takeGuest = true;
                                 }
 
                                 break;

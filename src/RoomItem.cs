@@ -69,7 +69,7 @@ public class RoomItem : Item
 		}
 
 		// Ustawiamy HitBox na odpowiednim pokoju
-		if (itemLevel != ItemController.level.MaxItemLevel(ItemId))
+		if (ItemController.level != null && itemLevel != ItemController.level.MaxItemLevel(ItemId))
 		{
 			gameObject.GetComponent<RectTransform>().localPosition = GetPositionInformation(itemLevel);
 		}

@@ -34,6 +34,8 @@ public class IntroTests : GameTest
         Run("wait 4");
         Assert.False(GameObject.Find("DirtyItems"));
         Assert.True(GameObject.Find("CleanItems"));
+        Assert.False(GameObject.Find("FranekMycieIntro"));
+        Assert.True(GameObject.Find("CleanParticle").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(2f, GameObject.Find("TrumnaIntro").transform.position.x);
         Assert.NotNull(GameObject.Find("DraculaTablet/Tablet").GetComponent<Renderer>().material.mainTexture);
 

@@ -203,7 +203,9 @@ public class ServingTests : GameTest
         Until(() => QuasimodoController.Instance.ItemsToTrash);
         Assert.True(room.IsFree);
         Assert.False(room.HasJunk);
+        // Quasimodo turned to look into the room; from its door the way to the trash leads straight to the stairs.
         Run("click Trashcan");
+        Assert.False(WaitUntil(() => QuasimodoController.Instance.transform.position.z > 8.5f, 2));
         Until(() => !QuasimodoController.Instance.ItemsToTrash);
         Assert.Equal(1, Count("ThrowTrashXTimes"));
         Until(() => !guest);

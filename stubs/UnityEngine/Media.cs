@@ -26,6 +26,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material;
+        public Material sharedMaterial { get { return material; } }
         public bool enabled = true;
     }
 
