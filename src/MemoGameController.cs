@@ -137,6 +137,7 @@ public class MemoGameController : MonoBehaviour
         CurrentGameState = GameStatePlaying;        
         MemoTextureManager.Instance.RestartGame();
         GameOver.SetActive(false);
+        PauseButtonImage.gameObject.SetActive(true);
     }
 
     /// <summary>

@@ -211,6 +211,8 @@ public class MemoTextureManager : MonoBehaviour
     /// </summary>
     public void RestartGame()
     {
+        // A mismatched pair still waiting to turn back would index the emptied list.
+        StopAllCoroutines();
         visibleCards = new List<GameObject>();
         this.EnableCards();
 

@@ -82,12 +82,12 @@ public class ShoesSpell : Spell
     }
 
     /// <summary>
-    /// Sets speed to 1, not back to the value before the boost, so any other speed value is lost.
+    /// Takes the multiplier back off the current speed, so the speed from before the boost returns.
     /// </summary>
     private void DisableFastShoes()
     {
         this.isActive = false;
-        QuasimodoController.Instance.gameObject.GetComponent<QuasimodoMovement>().speed = 1;
+        QuasimodoController.Instance.gameObject.GetComponent<QuasimodoMovement>().speed = QuasimodoController.Instance.gameObject.GetComponent<QuasimodoMovement>().speed / multiplier;
     }
 
     protected override void Start()

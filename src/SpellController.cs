@@ -64,15 +64,16 @@ public class SpellController : MonoBehaviour
             spellsOfCurrentLevel = UserSettings.GetSpellItems(SpellController_KEY + SceneManager.GetActiveScene().name);
         }
 
-        // The first instance wins and later duplicates are destroyed. They still ran the loading
-        // above first.
+        // The instance of the scene just loaded takes over with the spells and saved items loaded
+        // above; the one kept from the scene before is destroyed.
         if (_Instance == null)
         {
             _Instance = this;
         }
         else if (this != _Instance)
         {
-            Destroy(gameObject);
+            Destroy(_Instance.gameObject);
+            _Instance = this;
         }
     }
 

@@ -8,7 +8,7 @@ public static partial class Scenes
     /// buttons and their cooldowns, the "SpellsButton" and its spell shop window, and Dracula's bat and Dracula.</summary>
     private static void LevelSpells(ReferenceController reference, Transform hud)
     {
-        SpellController spells = SceneKit.Add<SpellController>("SpellController", hud);
+        SpellController spells = SceneKit.Add<SpellController>("SpellController");
         spells.spellBackground = new List<SpellBackground>();
         for (int level = 0; level <= 3; level++)
             spells.spellBackground.Add(new SpellBackground { levelOfSpell = level, background = SceneKit.Art<Sprite>("SpellBackground" + level) });

@@ -103,8 +103,9 @@ namespace Assets.Scripts.Spells
             this.cooldownController = this.GetComponent<Transform>().GetComponentInChildren<SpellCooldownController>();
             this.image = this.GetComponent<Image>();
             // Reads the price through FindObjectOfType, because SpellController.Instance may not
-            // be set during Awake.
-            this.price = FindObjectOfType<SpellController>().setSpellInformations(this);
+            // be set during Awake; a scene without a SpellController leaves the price at 0.
+            SpellController spellController = FindObjectOfType<SpellController>();
+            if (spellController != null) this.price = spellController.setSpellInformations(this);
             Debug.Log(this.SpellId + " " + price);
         }
 
@@ -151,6 +152,8 @@ namespace Assets.Scripts.Spells
             if (TutorialPlayController.IsActive || TutorialUI.IsActive)
             {
                 this.SetHalfColor();
+                // Start resumes a saved cooldown from this value during a tutorial too.
+                this.SetCooldown();
             }
             else
             {
