@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
                 if (typeof(Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
         StandInStore.PayNextPurchase = false;
         TutorialPlayController.IsActive = false;
+        LevelManager.ShowLevels = false;
         Console.SetOut(log);
     }
 
