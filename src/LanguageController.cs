@@ -33,11 +33,11 @@ public class LanguageController : MonoBehaviour
         // being contiguous.
         if (!language.Equals(Lang.Language.Italiano))
         {
-            int tmp = (int)language + 1;
+            int nextLanguage = (int)language + 1;
 
 
-            language = (Lang.Language)tmp;
-            SetLanguage((Lang.Language)tmp);
+            language = (Lang.Language)nextLanguage;
+            SetLanguage((Lang.Language)nextLanguage);
             ChangeLanguage();
         }
     }
@@ -46,10 +46,10 @@ public class LanguageController : MonoBehaviour
     {
         if(!language.Equals(Lang.Language.English))
         {
-            int tmp = (int)language - 1;
+            int previousLanguage = (int)language - 1;
 
-            language = (Lang.Language)tmp;
-            SetLanguage((Lang.Language)tmp);
+            language = (Lang.Language)previousLanguage;
+            SetLanguage((Lang.Language)previousLanguage);
             ChangeLanguage();
         }
     }

@@ -114,19 +114,19 @@ public class LoadLevelButton : MonoBehaviour
     {
         // The number is parsed from the name, so "Level3" gives 3 and the previous stage is
         // "Level2"; a name without a trailing number makes Convert throw.
-        int prevLevel = System.Convert.ToInt32(LvlName.Replace("Level", string.Empty));
-        string name = "Level" + (prevLevel - 1);
+        int levelNumber = System.Convert.ToInt32(LvlName.Replace("Level", string.Empty));
+        string prevLevelName = "Level" + (levelNumber - 1);
 
-        if (Information.HasInformation(name))
+        if (Information.HasInformation(prevLevelName))
         {
-            this.prevLevel = Information.Load<Level>(name);
+            this.prevLevel = Information.Load<Level>(prevLevelName);
             Debug.Log("przypisanie");
         }
         else
         {
             // With no saved data a new Level object stands in, so an unplayed stage counts as
             // nothing bought.
-            this.prevLevel = new Level(name);
+            this.prevLevel = new Level(prevLevelName);
         }
     }
 
@@ -137,8 +137,7 @@ public class LoadLevelButton : MonoBehaviour
         if (prevLevel != null && !prevLevel.AllTablesAndDoorsWasBought() && FillRate != null)
         {
             // Five doors and two tables make seven steps; for example, 3 doors and 1 table give 4/7.
-            float f = (prevLevel.CheckItemLevel(ItemController.ItemType.Door) + prevLevel.UnlockedTables()) / 7f;
-            FillRate.fillAmount = f;
+            FillRate.fillAmount = (prevLevel.CheckItemLevel(ItemController.ItemType.Door) + prevLevel.UnlockedTables()) / 7f;
         }
     }
 

@@ -177,12 +177,12 @@ public class MemoGameController : MonoBehaviour
             UserSettings.Instance.MemoGameBestScore = Points;
 
         BestScoreText.text = UserSettings.Instance.MemoGameBestScore.ToString();
-        // Awarded coins match the label: points times 5, the same as goldMultiplier.
-        UserSettings.Instance.AddMoney(Points * 5);
+        // Awarded coins match the label: points times goldMultiplier.
+        UserSettings.Instance.AddMoney(Points * goldMultiplier);
 
         LanguageController lang = FindObjectOfType<LanguageController>();
         // Requires a LanguageController in the scene; without one this line throws.
-        GoldText.text = "+ " + (Points * 5).ToString() + " " + lang.UpdateText("gold");
+        GoldText.text = "+ " + (Points * goldMultiplier).ToString() + " " + lang.UpdateText("gold");
 
         CheckAchievements();        
 

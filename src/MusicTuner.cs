@@ -42,7 +42,7 @@ public class MusicTuner : MonoBehaviour {
 
     private void ChangeVolume()
     {
-        float value = volume / (10.0f);
+        float value = volume / 10.0f;
         switch (musicType)
         {
             case MusicType.Background:

@@ -40,11 +40,11 @@ public class NietoperMovement : MonoBehaviour
         }
         if (startAnimation)
         {
-            Vector2 n = new Vector2(transform.position.x,transform.position.z);
-            Vector2 m = new Vector2(_targetPosition.x,_targetPosition.z);
+            Vector2 currentPosition = new Vector2(transform.position.x,transform.position.z);
+            Vector2 targetPosition = new Vector2(_targetPosition.x,_targetPosition.z);
             // Only x and z are compared, so height does not block arrival. Markers 1 to 8 are
             // visited, so MidMarkerPoints needs at least 9 entries.
-            if (Vector2.Distance(n,m) < 0.2f && index < 9)
+            if (Vector2.Distance(currentPosition,targetPosition) < 0.2f && index < 9)
             {
 
                 index = index + 1;
@@ -60,7 +60,7 @@ public class NietoperMovement : MonoBehaviour
             Move();
             // After the last leg the bat resets to marker 0, makes the spell button
             // non-interactive and deactivates itself.
-            if (Vector2.Distance(n, m) < 0.2f && index == 9)
+            if (Vector2.Distance(currentPosition, targetPosition) < 0.2f && index == 9)
             {
                 this.startAnimation = false;
                 fog.SetActive(true);

@@ -19,8 +19,6 @@ public class PlateController : MonoBehaviour {
 	/// the container before becoming visible.
 	/// </summary>
 	public void SetActive (bool activeState, Order order) {
-        DishWishController.DishType dishType = order.Request.TypeOfDish;
-
 
         if (activeState)
         {

@@ -103,9 +103,9 @@ public class QuasimodoActionController : MonoBehaviour
         return QuasimodoController.Instance.OrdersReady.Exists(x => x.Request.TypeOfDish == guestController.TypeOfDish);
     }
 
-    private bool IsScaryDish(Order x)
+    private bool IsScaryDish(Order order)
     {
-        return x.Request.TypeOfDish.Equals(DishWishController.DishType.ScaryDish) || x.Request.hasGarlic;
+        return order.Request.TypeOfDish.Equals(DishWishController.DishType.ScaryDish) || order.Request.hasGarlic;
     }
 
     /// <summary>
@@ -124,13 +124,12 @@ public class QuasimodoActionController : MonoBehaviour
     /// A stool qualifies only when it has a guest who is both the right target and ready to receive
     /// food. Empty stools are skipped.
     /// </summary>
-    private bool CanGuestTakeDishOnStool(Stool x)
+    private bool CanGuestTakeDishOnStool(Stool stool)
     {
-        if (x.Guest != null)
+        if (stool.Guest != null)
         {
-            var guest = x.Guest.GetComponent<GuestController>();
-            var result = IsCorrectGuest(guest) && GuestIsInCorrectState(guest);
-            return result;
+            var guest = stool.Guest.GetComponent<GuestController>();
+            return IsCorrectGuest(guest) && GuestIsInCorrectState(guest);
         }
 
         return false;
@@ -324,16 +323,16 @@ public class QuasimodoActionController : MonoBehaviour
     /// </summary>
     private void GiveCorrectOrderToGuest(Stool stool)
     {
-        var message = QuasimodoController.Instance.OrdersReady.Find(x => x.Request.TypeOfDish == stool.Guest.GetComponent<GuestController>().TypeOfDish);
+        var order = QuasimodoController.Instance.OrdersReady.Find(x => x.Request.TypeOfDish == stool.Guest.GetComponent<GuestController>().TypeOfDish);
         if (stool.Diner != null)
         {
-            if (!message.Request.TypeOfDish.ToString().Contains("Drink"))
+            if (!order.Request.TypeOfDish.ToString().Contains("Drink"))
             {
-                stool.Diner.GetComponent<PlateController>().SetActive(true, message);
+                stool.Diner.GetComponent<PlateController>().SetActive(true, order);
             }
-            QuasimodoController.Instance.RemoveReadyOrder(message);
-            stool.Guest.GetComponent<GuestController>().EatingStart(message.Request.hasGarlic);
-            ResetReadyOrder(message);
+            QuasimodoController.Instance.RemoveReadyOrder(order);
+            stool.Guest.GetComponent<GuestController>().EatingStart(order.Request.hasGarlic);
+            ResetReadyOrder(order);
         }
     }
 
@@ -343,9 +342,9 @@ public class QuasimodoActionController : MonoBehaviour
     /// </summary>
     private void GiveScaryDishTUnwantedGuest(TableController table, GuestController guestController)
     {
-        var message = QuasimodoController.Instance.OrdersReady.Find(x => IsScaryDish(x));
-        QuasimodoController.Instance.RemoveReadyOrder(message);
-        ResetReadyOrder(message);
+        var order = QuasimodoController.Instance.OrdersReady.Find(x => IsScaryDish(x));
+        QuasimodoController.Instance.RemoveReadyOrder(order);
+        ResetReadyOrder(order);
         table.EatingEnd(guestController);
         guestController.ScarySeatingUnwantedGuest();
         if (guestController.IsLunatic()) table.ShowBatToScareLunatic();
@@ -435,9 +434,9 @@ public class QuasimodoActionController : MonoBehaviour
     /// </summary>
     public void DropDishes()
     {
-        var array = QuasimodoController.Instance.OrdersReady.Count;
+        var readyOrderCount = QuasimodoController.Instance.OrdersReady.Count;
 
-        if (QuasimodoController.Instance.ItemsToTrash || array > 0)
+        if (QuasimodoController.Instance.ItemsToTrash || readyOrderCount > 0)
         {
             AchievementsController.Instance.AddAchievementOccurence("ThrowTrashXTimes");
             quasimodo.PlayItemToTrashSound();
@@ -453,7 +452,7 @@ public class QuasimodoActionController : MonoBehaviour
 
         // Iterates from the end so each removal does not shift entries not yet visited. For
         // example, with 3 orders it removes indices 2, 1, 0.
-        for (var idx = array - 1; idx >= 0; idx--)
+        for (var idx = readyOrderCount - 1; idx >= 0; idx--)
         {
             QuasimodoController.Instance.RemoveReadyOrder(QuasimodoController.Instance.OrdersReady[idx]);
         }

@@ -38,7 +38,7 @@ public class QuasimodoController : MonoBehaviour
     /// Dishes being carried; AddReadyOrder only accepts one at a time, so only ReadyOrder1 is ever
     /// shown by it.
     /// </summary>
-    public List<global::Order> OrdersReady = new List<global::Order>();
+    public List<Order> OrdersReady = new List<Order>();
 
     public List<MarkerPointController.MarkerPointType> DestinationRoom = new List<MarkerPointController.MarkerPointType>();
 
@@ -179,7 +179,7 @@ public class QuasimodoController : MonoBehaviour
     /// Returns false without storing anything once two orders are queued, so callers must handle
     /// refusal.
     /// </summary>
-    public bool AddOrder(GameObject guest, global::Dish dish)
+    public bool AddOrder(GameObject guest, Dish dish)
     {
         Debug.Log(">>>Dodaje zamowienie do QUASIEGO");
 
@@ -208,7 +208,7 @@ public class QuasimodoController : MonoBehaviour
     public List<Order> GetAllOrders()
     {
         Debug.Log("GETALLORDERS");
-        List<Order> OrdersList = new List<global::Order>(); ;
+        List<Order> OrdersList = new List<Order>();
         int n = OrdersQueue.Count;
         for (int i = n - 1; i >= 0; i--)
         {
@@ -222,7 +222,7 @@ public class QuasimodoController : MonoBehaviour
     /// Shows the dish icon, switches the animator to its carrying pose and shows the dish or cup
     /// model; refused when a dish is already carried.
     /// </summary>
-    public bool AddReadyOrder(global::Order order)
+    public bool AddReadyOrder(Order order)
     {
         Debug.Log(">>>> WZIALEM " + order.Request.TypeOfDish);
 
@@ -261,7 +261,7 @@ public class QuasimodoController : MonoBehaviour
         return false;
     }
 
-    private void ShowOrderInHand(global::Order order)
+    private void ShowOrderInHand(Order order)
     {
         // Any dish type whose enum name contains "Drink" is carried as a cup; everything else uses
         // the plate model.
@@ -289,14 +289,14 @@ public class QuasimodoController : MonoBehaviour
     /// Matches by dish type only, so with two entries of the same type the first one is removed;
     /// the loop stops after one removal.
     /// </summary>
-    public void RemoveReadyOrder(global::Order orderToRemove)
+    public void RemoveReadyOrder(Order orderToRemove)
     {
         if (OrdersReady.Count > 0)
         {
             int n = OrdersReady.Count;
             for (int i = 0; i < n; i++)
             {
-                global::Order item = OrdersReady[i];
+                Order item = OrdersReady[i];
 
                 if (item.Request.TypeOfDish == orderToRemove.Request.TypeOfDish)
                 {
@@ -443,14 +443,12 @@ public class QuasimodoController : MonoBehaviour
 
     public void PlayItemToTrashSound()
     {
-        var clip = itemsToTrashSound;
-        audioSource.PlaySound(clip);
+        audioSource.PlaySound(itemsToTrashSound);
     }
 
     public void PlayMoneyFromGuest()
     {
-        var clip = moneyFromGuestSound;
-        audioSource.PlaySound(clip);
+        audioSource.PlaySound(moneyFromGuestSound);
     }
 
 

@@ -54,9 +54,6 @@ public class QuasimodoMovement : MonoBehaviour
     List<MarkerPointController.MarkerPointType> goingToList = new List<MarkerPointController.MarkerPointType>();
 
     private bool isMoving;
-    /// <summary>
-    /// Shipped comment: this field is never read in the shown code.
-    /// </summary>
     Vector3 blockedPosition;
 
     private ReferenceController referenceController;
