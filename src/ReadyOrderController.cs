@@ -31,14 +31,14 @@ public class ReadyOrderController : MonoBehaviour {
         if (activeState)
         {
             var meshTexture = TextureManager.Instance.GetTextureForContainer(order.Request.TypeOfDish);
-            var texture = TextureManager.Instance.GetTextureImageForCanvas(order.Request.TypeOfDish);
+            var sprite = TextureManager.Instance.GetTextureImageForCanvas(order.Request.TypeOfDish);
             SetContainerAndTexture(order.Request.TypeOfContainer, meshTexture);
             // Without a canvas sprite the dish mesh still shows; the image is then activated below
             // together with the slot.
-            if (texture != null)
+            if (sprite != null)
             {
                 OrderToShow.gameObject.SetActive(true);
-                OrderToShow.transform.FindChild("Order").GetComponent<Image>().sprite = texture;
+                OrderToShow.transform.FindChild("Order").GetComponent<Image>().sprite = sprite;
             }
         }
         gameObject.SetActive(activeState);

@@ -62,21 +62,21 @@ public class ReferenceController : MonoBehaviour
 
     private void SetAllMidMarkerPoints()//wszystkie punkty przerywane na rzadanie miejsca w barze, podpiete sa pod ReferenceController
     {
-        for(int i=MarkerPoint.transform.childCount, k =0; k < i; k++)
+        for(int childCount=MarkerPoint.transform.childCount, k =0; k < childCount; k++)
         {
-            GameObject temp = MarkerPoint.transform.GetChild(k).gameObject;
-            if(temp.GetComponent<MarkerPointController>() != null)
+            GameObject child = MarkerPoint.transform.GetChild(k).gameObject;
+            if(child.GetComponent<MarkerPointController>() != null)
             {
-                MarkerPoints.Add(temp);
+                MarkerPoints.Add(child);
             }
             else
             {
-                for (int j = 0; j < temp.transform.childCount; j++)
+                for (int j = 0; j < child.transform.childCount; j++)
                 {
-                    GameObject temp2 = temp.transform.GetChild(j).gameObject;
-                    if (temp2.GetComponent<MarkerPointController>() != null)
+                    GameObject grandchild = child.transform.GetChild(j).gameObject;
+                    if (grandchild.GetComponent<MarkerPointController>() != null)
                     {
-                        MarkerPoints.Add(temp2);
+                        MarkerPoints.Add(grandchild);
                     }
                 }
             }

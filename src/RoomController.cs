@@ -53,21 +53,21 @@ public class RoomController : MonoBehaviour
             if (!(EventSystem.current.IsPointerOverGameObject()))
             {
                 Ray myRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-                RaycastHit[] hit = Physics.RaycastAll(myRay);
+                RaycastHit[] hits = Physics.RaycastAll(myRay);
 
-                foreach (RaycastHit hol in hit)
+                foreach (RaycastHit hit in hits)
                 {
                     // A hit on layer 5 (the UI layer) cancels the click for all rooms.
-                    if (hol.collider.gameObject.layer == 5)
+                    if (hit.collider.gameObject.layer == 5)
                     {
                         return;
                     }
                 }
 
-                for (int i = 0; i < hit.Length; i++)
+                for (int i = 0; i < hits.Length; i++)
                 {
-                    RaycastHit hit1 = hit[i];
-                    if (hit1.collider.gameObject.name == this.name)
+                    RaycastHit hit = hits[i];
+                    if (hit.collider.gameObject.name == this.name)
                     {
                         // Click priority: seat a waiting guest, then deliver baggage, then clear
                         // junk, then take payment, and otherwise just walk to the room.
@@ -81,7 +81,6 @@ public class RoomController : MonoBehaviour
                                 break;
                             }
 
-                            bool takeGuest = false;
                             GuestController guestWhichNeedRoom = GuestQueue.Instance.GetGuestWhichNeedRoom();
 
                             if (guestWhichNeedRoom != null)
@@ -90,7 +89,6 @@ public class RoomController : MonoBehaviour
                                 {
                                     Gameplay.Instance.PlayClickSound();
                                     TakeGuestToRoom(guestWhichNeedRoom);
-                                    takeGuest = true;
                                 }
 
                                 break;

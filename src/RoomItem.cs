@@ -79,11 +79,9 @@ public class RoomItem : Item
 
 	public Vector2 GetPositionInformation(int itemLevel)
 	{
-		RectTransform rt;
 		// Moves the button to the marker of the next room to unlock (roomLevel = itemLevel + 1);
 		// the marker child must carry the room object's name.
-		rt = roomsIconMarkers.transform.FindChild(roomsInformation.Find(x => x.roomLevel == itemLevel + 1).Room.gameObject.name).GetComponent<RectTransform>();
-		return rt.localPosition;
+		return roomsIconMarkers.transform.FindChild(roomsInformation.Find(x => x.roomLevel == itemLevel + 1).Room.gameObject.name).GetComponent<RectTransform>().localPosition;
 	}
 
 	public GameObject GetParticle(string doorName)
@@ -139,11 +137,11 @@ public class RoomItem : Item
 			}
 
 			//Activate
-			var doorLevel = roomsInformation.Find(x => x.roomLevel == ItemController.level.CheckItemLevel(ItemController.ItemType.Door));
+			var unlockedRoom = roomsInformation.Find(x => x.roomLevel == ItemController.level.CheckItemLevel(ItemController.ItemType.Door));
 			// After the purchase the door level equals the new room's roomLevel, so this plays
 			// that room's unlock particle.
-			GetParticle(doorLevel.Room.gameObject.name).SetActive(true);
-			ItemController.Instance.SimulateParticle(GetParticle(doorLevel.Room.gameObject.name));
+			GetParticle(unlockedRoom.Room.gameObject.name).SetActive(true);
+			ItemController.Instance.SimulateParticle(GetParticle(unlockedRoom.Room.gameObject.name));
 
 			if (ItemController.level.AllTablesWasBought())
 			{

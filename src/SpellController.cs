@@ -54,10 +54,10 @@ public class SpellController : MonoBehaviour
 		spells = new List<Spell>();
 		// Holds one spell of each type; a missing type adds a null that later Find lambdas would
 		// dereference.
-		spells.Add(FindObjectOfType<DraculaSpell>() as Spell);
-		spells.Add(FindObjectOfType<GoodMoodSpell>() as Spell);
-		spells.Add(FindObjectOfType<RecyclingSpell>() as Spell);
-		spells.Add(FindObjectOfType<ShoesSpell>() as Spell);
+		spells.Add(FindObjectOfType<DraculaSpell>());
+		spells.Add(FindObjectOfType<GoodMoodSpell>());
+		spells.Add(FindObjectOfType<RecyclingSpell>());
+		spells.Add(FindObjectOfType<ShoesSpell>());
 
 		if (spellsOfCurrentLevel == null)
         {
@@ -107,11 +107,7 @@ public class SpellController : MonoBehaviour
     {
         if (spells.Count > 0)
         {
-            if (spells.Count > 0)
-            {
-                Spell ss = spells.Find(x => x.SpellId.Equals(typeOfSpell));
-                return ss;
-            }
+            return spells.Find(x => x.SpellId.Equals(typeOfSpell));
         }
 
         return null;
@@ -242,7 +238,7 @@ public class SpellController : MonoBehaviour
     /// Returns the price for level GetLevel + 1 from the Spells XML. It returns 1 if the spell or
     /// level is missing, and 0 if the text is not a number.
     /// </summary>
-    public int setSpellInformations(Spell s)
+    public int GetSpellPrice(Spell s)
     {
         TextAsset xmlTextAsset = (TextAsset)Resources.Load("Spells");
         XmlDocument doc = new XmlDocument();

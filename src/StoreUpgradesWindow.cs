@@ -46,7 +46,7 @@ public class StoreUpgradesWindow : MonoBehaviour {
         price.text = item.ItemPrice.ToString();
 
         // A type not listed below keeps the sprite from the previously shown item.
-        switch (item.ItemId as ItemController.ItemType?)
+        switch (item.ItemId)
         {
             
             case ItemController.ItemType.Pot:

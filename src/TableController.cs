@@ -49,18 +49,18 @@ public class TableController : MonoBehaviour {
         if (Input.GetMouseButtonUp(0) && GuestQueue.Instance != null && !GuestQueue.Instance.GamePaused)
         {
                 Ray myRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-                RaycastHit[] hit = Physics.RaycastAll(myRay);
+                RaycastHit[] hits = Physics.RaycastAll(myRay);
 
-            for (int i = 0; i < hit.Length; i++)
+            for (int i = 0; i < hits.Length; i++)
             {
-                RaycastHit hit1 = hit[i];
-                if (hit1.collider.gameObject.name == this.name && HasFreeStools())
+                RaycastHit hit = hits[i];
+                if (hit.collider.gameObject.name == this.name && HasFreeStools())
                 {
                     InviteGuestToTable();
                 }
 
 
-                if (hit1.collider.gameObject.name == this.name)
+                if (hit.collider.gameObject.name == this.name)
                 {
                     if (!guestGoToTable && !EventSystem.current.IsPointerOverGameObject())
                     {
@@ -69,7 +69,7 @@ public class TableController : MonoBehaviour {
                     }
                 }
 
-                if (hit1.collider.gameObject.name == gameObject.name &&
+                if (hit.collider.gameObject.name == gameObject.name &&
                          HasAnyDirtyDishes())
                 {
                     CleanDirtyTable();
@@ -98,7 +98,6 @@ public class TableController : MonoBehaviour {
 		{
 			// Takes the first free stool in list order.
 			Stool stoolToInvite = Stools.Find(x => x.Free);
-			int i=0;
 			foreach (var guest in GuestQueue.Instance.GuestsInLine)
 			{
 				GuestController guestController = guest.GetComponent<GuestController>();
@@ -130,8 +129,6 @@ public class TableController : MonoBehaviour {
                     guestGoToTable = true;
 					break;
 				}
-
-				i++;
             }
 		}
 	}
@@ -251,18 +248,18 @@ public class TableController : MonoBehaviour {
 	/// </summary>
 	public bool CleanTable () 
 	{
-	    bool isClean = false;
+	    bool anyCleaned = false;
 	    Stools.ForEach(x => {
-            if (!isClean)
+            if (!anyCleaned)
             {
-                isClean = CleanStool(x);
+                anyCleaned = CleanStool(x);
             }
             else
             {
                 CleanStool(x);
             }
         });
-	    return isClean;
+	    return anyCleaned;
 	}
 
     public void ShowBatToScareLunatic()

@@ -17,12 +17,11 @@ public class TestFloor : MonoBehaviour
 
 	void OnMouseUp(){
 		Debug.Log ("hello");
-		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		var movingController = QuasimodoController.Instance.gameObject.GetComponent<QuasimodoMovement> ();
 
-		Vector3 v3 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
 		// The x axis is mirrored and y is flattened to the floor.
-		movingController.GoToPosition (new Vector3 ((-1)*v3.x , 0, v3.z));
+		movingController.GoToPosition (new Vector3 ((-1)*worldPoint.x , 0, worldPoint.z));
 	}
 }

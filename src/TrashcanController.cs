@@ -11,13 +11,13 @@ public class TrashcanController : MonoBehaviour {
         if (Input.GetMouseButtonUp(0) && !GuestQueue.Instance.GamePaused)
         {
             Ray myRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-            RaycastHit[] hit = Physics.RaycastAll(myRay);
+            RaycastHit[] hits = Physics.RaycastAll(myRay);
 
-            for (int i = 0; i < hit.Length; i++)
+            for (int i = 0; i < hits.Length; i++)
             {
-                RaycastHit hit1 = hit[i];
+                RaycastHit hit = hits[i];
 
-                if (hit1.collider.gameObject.name == gameObject.name)
+                if (hit.collider.gameObject.name == gameObject.name)
                 {
                     // In the tutorial, trash clicks count only at the trash steps, and
                     // GoToTrashFromRoom ends the first tutorial.

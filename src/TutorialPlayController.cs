@@ -153,7 +153,7 @@ public class TutorialPlayController : MonoBehaviour
     {
         // Pauses gameplay while the hand is shown; HideTutorialHand restores the time scale.
         Gameplay.Instance.TutorialPause();
-        currentState = (TutorialState)(currentState + 1);
+        currentState = currentState + 1;
         ShowTutorialHand();
         ShowDescription();
     }

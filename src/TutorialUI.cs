@@ -70,7 +70,7 @@ public class TutorialUI : MonoBehaviour
     /// </summary>
     public void ChangeState()
     {
-        ChangeState((TutorialUIState)(currentState + 1));
+        ChangeState(currentState + 1);
     }
 
     public void ChangeState(TutorialUIState state)

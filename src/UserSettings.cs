@@ -448,7 +448,7 @@ public class UserSettings : MonoBehaviour
             {
                 // A login exactly one calendar day after the last one grows the streak and offers
                 // a prize; the same day changes nothing; a longer gap resets the streak to 0.
-                DateTime compareDate = Convert.ToDateTime(Instance.LastOpened);
+                DateTime compareDate = Instance.LastOpened;
 
                 if (System.DateTime.Now.AddDays(-1).Date == compareDate.Date)
                 {

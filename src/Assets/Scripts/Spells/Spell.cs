@@ -105,7 +105,7 @@ namespace Assets.Scripts.Spells
             // Reads the price through FindObjectOfType, because SpellController.Instance may not
             // be set during Awake; a scene without a SpellController leaves the price at 0.
             SpellController spellController = FindObjectOfType<SpellController>();
-            if (spellController != null) this.price = spellController.setSpellInformations(this);
+            if (spellController != null) this.price = spellController.GetSpellPrice(this);
             Debug.Log(this.SpellId + " " + price);
         }
 
@@ -192,7 +192,7 @@ namespace Assets.Scripts.Spells
 
         private void ChangePrice()
         {
-            this.price = SpellController.Instance.setSpellInformations(this);
+            this.price = SpellController.Instance.GetSpellPrice(this);
         }
 
         /// <summary>
