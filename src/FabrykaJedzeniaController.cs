@@ -11,7 +11,7 @@ public class FabrykaJedzeniaController : MonoBehaviour
     public List<GameObject> foods; //przedmioty do utworzenia
 
     [SerializeField]
-    private GameObject itemsParent; //rodzic nowopowsta³ych obiektów
+    private GameObject itemsParent; //rodzic nowopowstałych obiektów
 
     private float timeout = 0;
 
@@ -20,7 +20,7 @@ public class FabrykaJedzeniaController : MonoBehaviour
     private int notBombCntr = 0;
 
     /// <summary>
-    /// Na pocz¹tek bierze instancje KociolekController
+    /// Na początek bierze instancje KociolekController
     /// </summary>
     private void Start()
     {
@@ -36,7 +36,7 @@ public class FabrykaJedzeniaController : MonoBehaviour
             // below, so objects never bunch at the top.
             if (timeout >= kociolek.FoodInitTimeout && kociolek.GetLastGeneratedFoodYPos() <= 0.5f)
             {
-                if (notBombCntr < 5)//BOMBY MAJA CZÊSTOTLIWOŒÆ 1 NA 5 SPADAJ¥CYCH OBIEKTÓW
+                if (notBombCntr < 5)//BOMBY MAJA CZĘSTOTLIWOŚĆ 1 NA 5 SPADAJĄCYCH OBIEKTÓW
                 {
                     // The upper bound of the int overload of Random.Range is exclusive, so the
                     // last prefab in the list is never picked here; the bomb is expected to be
@@ -64,7 +64,7 @@ public class FabrykaJedzeniaController : MonoBehaviour
     }
 
     /// <summary>
-    /// Losuje po³ozenie przedmiotu TYLKO wzd³u¿ szerokoœci pozimoej garnka
+    /// Losuje połozenie przedmiotu TYLKO wzdłuż szerokości pozimoej garnka
     /// </summary>
     private float XPos()
     {

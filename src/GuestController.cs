@@ -225,7 +225,7 @@ public class GuestController : MonoBehaviour {
 						transform.rotation = Quaternion.LookRotation(new Vector3(transform.forward.x, 0, transform.forward.z));
 					}
 
-					//SprawdÅº czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
+					//Sprawdź czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
 					IfTutorialIsActiveChangeTutorialState();
 				}
 				break;
@@ -266,11 +266,11 @@ public class GuestController : MonoBehaviour {
 				nextState = GuestState.Null;
 				HideGuestIntoRoom();
 
-				//SprawdÅº czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
+				//Sprawdź czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
 				IfTutorialIsActiveChangeTutorialState();
 				break;
 			case GuestState.Null:
-				//SprawdÅº czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
+				//Sprawdź czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
 				IfTutorialIsActiveChangeTutorialState();
 				break;
 			default:
@@ -434,7 +434,7 @@ public class GuestController : MonoBehaviour {
 			UnwantedWantAnotherOrder();
 		}
 
-		//SprawdÅº czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
+		//Sprawdź czy jest aktywny tutorial - jak tak poinformuj tutorial o zmianie stanu
 		IfTutorialIsActiveChangeTutorialState();
 	}
 

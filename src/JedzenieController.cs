@@ -20,7 +20,7 @@ public class JedzenieController : MonoBehaviour
     }
 
     /// <summary>
-    /// Przeci¹¿enie na wylot obiektu, w tym miejscu sprawdza prawiwdnoœc tego co widzi
+    /// Przeciążenie na wylot obiektu, w tym miejscu sprawdza prawiwdnośc tego co widzi
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {

@@ -111,7 +111,7 @@ public class KociolekController : MonoBehaviour
         }
     }
 
-    public bool CreateNewItems { get; private set; } //czy pojawiaj¹ siê nowe obiekty      
+    public bool CreateNewItems { get; private set; } //czy pojawiają się nowe obiekty      
 
     private void OnEnable()
     {
@@ -160,7 +160,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Restartuje grê przy u¿yciu przycisku PLAY AGAIN
+    /// Restartuje grę przy użyciu przycisku PLAY AGAIN
     /// </summary>
     public void RestartGame()
     {
@@ -183,7 +183,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// W tym stadium gracz mo¿e ³apaæ spadaj¹cie rzeczy
+    /// W tym stadium gracz może łapać spadającie rzeczy
     /// </summary>
     private void GameStatePlaying()
     {
@@ -204,7 +204,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Gdy gra siê zkoñczy³a to nie mo¿na z³apaæ nic
+    /// Gdy gra się zkończyła to nie można złapać nic
     /// </summary>
     private void GameStateGameOver()
     {
@@ -236,7 +236,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Wstrzymuje obecn¹ wartoœci gry i zatrzymuje czas
+    /// Wstrzymuje obecną wartości gry i zatrzymuje czas
     /// </summary>
     public void PauseGame()
     {
@@ -282,7 +282,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Przyrwane wartoœci podczas pauzy
+    /// Przyrwane wartości podczas pauzy
     /// </summary>
     private void GameStatePause()
     {
@@ -291,7 +291,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Gdy cokolwiek dostanie siê do naczynia
+    /// Gdy cokolwiek dostanie się do naczynia
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -300,7 +300,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Sprawdza co spad³o i wykonuje dané akcje
+    /// Sprawdza co spadło i wykonuje dané akcje
     /// </summary>
     private void ObjectDropIn(Collider other)
     {
@@ -368,7 +368,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Kiedy przedmiot nie zosta³ z³apany to gra koñczy siê
+    /// Kiedy przedmiot nie został złapany to gra kończy się
     /// </summary>
     public void PlayerFailedToCatchFoodItem()
     {
@@ -390,7 +390,7 @@ public class KociolekController : MonoBehaviour
     }
 
     /// <summary>
-    /// Wraca do menu g³ownego
+    /// Wraca do menu głownego
     /// </summary>
     public void GoToMainMenu()
     {
@@ -424,7 +424,7 @@ public class KociolekController : MonoBehaviour
         return 0;
     }
 
-    private void PlayPluskSound()//METODE W KOLEJNYCH 4 FUNKCJACH ODTWARZAJ¥ WSKAZANY D¯WIÊK
+    private void PlayPluskSound()//METODE W KOLEJNYCH 4 FUNKCJACH ODTWARZAJĄ WSKAZANY DŻWIĘK
     {        
         // The int overload excludes 2, so each splash sound has an even chance.
         int x = Random.Range(0, 2);

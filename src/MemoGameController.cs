@@ -27,7 +27,7 @@ public class MemoGameController : MonoBehaviour
     public Text BestScoreText;
     public Text GoldText;
 
-    //zmienne odpowiedzialne za Pauzê
+    //zmienne odpowiedzialne za Pauzę
     public Image PauseButtonImage;
     public Sprite PlaySprite;
     public Sprite PauseSprite;    
@@ -124,7 +124,7 @@ public class MemoGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Po ukoñczeniu rozgrywki mo¿na j¹ powtórzyæ, restartuje aktualne dane
+    /// Po ukończeniu rozgrywki można ją powtórzyć, restartuje aktualne dane
     /// </summary>
     public void RestartGame()
     {
@@ -158,7 +158,7 @@ public class MemoGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Je¿eli ukoñczono grê oraz czas siê skoñczy³ lub klikniêto we wszystkie kawa³ki planszy
+    /// Jeżeli ukończono grę oraz czas się skończył lub kliknięto we wszystkie kawałki planszy
     /// </summary>
     private void GameStateGameOver()
     {
@@ -202,7 +202,7 @@ public class MemoGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Zatrzymuje lub wznawia grê
+    /// Zatrzymuje lub wznawia grę
     /// </summary>
     public void PauseGame()
     {
@@ -226,7 +226,7 @@ public class MemoGameController : MonoBehaviour
         }
 
         // After game over the button only toggles the pause panel visibility.
-        if (CurrentGameState == null)//CO NIEWIADOMO O AKTYWNOŒCI PAUZY
+        if (CurrentGameState == null)//CO NIEWIADOMO O AKTYWNOŚCI PAUZY
         {
             Debug.Log("current null" + PauseGameController.Instance.gameObject.name);
             if (PauseGameController.Instance.gameObject.active)
@@ -242,7 +242,7 @@ public class MemoGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Od razu koñczy grê
+    /// Od razu kończy grę
     /// </summary>
     public void GoToMainMenu()
     {
