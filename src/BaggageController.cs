@@ -139,7 +139,7 @@ public class BaggageController : MonoBehaviour
     /// </summary>
     public void EnableBaggage() {
         Debug.Log(baggages.Count-1);
-        currentBaggages.transform.GetChild((baggages.Count - 1)).gameObject.SetActive(true);
+        currentBaggages.transform.GetChild(baggages.Count - 1).gameObject.SetActive(true);
     }
 
     public void DisableBaggage() {
@@ -147,7 +147,7 @@ public class BaggageController : MonoBehaviour
         if (baggages.Count - 1 == 0) {
             this.gameObject.SetActive(false);
         }
-        currentBaggages.transform.GetChild((baggages.Count - 1)).gameObject.SetActive(false);
+        currentBaggages.transform.GetChild(baggages.Count - 1).gameObject.SetActive(false);
     }
 
     public void AddBaggage(int roomNumber) {

@@ -53,9 +53,9 @@ public class ConfirmationWindow : MonoBehaviour
     {
         GameObject boostGameObject = GameObject.Find("Boosts");
 
-        int cout = Gameplay.Instance.EnabledBoost.Count;
+        int count = Gameplay.Instance.EnabledBoost.Count;
         // Child i of Boosts shows enabled boost i, so Boosts needs at least that many children.
-        for (int i = 0; i < cout; i++)
+        for (int i = 0; i < count; i++)
         {
             Image image = boostGameObject.transform.GetChild(i).GetComponent<Image>();
 

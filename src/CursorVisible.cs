@@ -26,8 +26,8 @@ public class CursorVisible : MonoBehaviour
         Cursor.visible = false;
     }
 
-    public void BlockHidingCursor(bool isTrue)
+    public void BlockHidingCursor(bool blocked)
     {
-        block = isTrue;
+        block = blocked;
     }
 }

@@ -61,7 +61,7 @@ public class DevLog : MonoBehaviour {
 			if(showMessage)
 			{
 				time += Time.deltaTime;
-				LblOutput.color = new Color(1,1,1,1-(time*1)/2);
+				LblOutput.color = new Color(1,1,1,1-time/maxTime);
 				if(time>maxTime)
 				{
 					if(Logs.Count == 0 && LblOutput != null){

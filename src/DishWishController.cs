@@ -127,7 +127,7 @@ public class DishWishController: MonoBehaviour
 
   private void Awake ()
   {
-    guestController=transform.parent.transform.parent.GetComponent<GuestController>();
+    guestController=transform.parent.parent.GetComponent<GuestController>();
     drinkController=FindObjectOfType<DrinkHUDController>();
   }
 
@@ -149,8 +149,7 @@ public class DishWishController: MonoBehaviour
     {
       if ( IsAffectedByHappyMealBoost() || IsAffectedByPatience() )
       {
-        float mealTime = GameSettings.Instance.timeforOneStatusBuble * 1.5f;
-        ChangeWaitTime(mealTime);
+        ChangeWaitTime(GameSettings.Instance.timeforOneStatusBuble * 1.5f);
       }
     }
 
@@ -296,15 +295,13 @@ public class DishWishController: MonoBehaviour
 
   private Sprite SetOrderAndtexture (int rnd, bool isDrink)
   {
-    List<Dish> dishes=new List<Dish>();
-    dishes=GetList(isDrink);
-    Sprite texture=new Sprite();
+    List<Dish> dishes=GetList(isDrink);
     // The value passed in is a bucket number times 100, so index = rnd/100; for example 799 picks
     // entry 7 and 250 picks entry 2. Values at or above Count*100 would overflow the list.
     Order=dishes[rnd/100];
     TypeOfDish=dishes[rnd/100].TypeOfDish;
 
-    return texture=dishes[rnd/100].Image;
+    return dishes[rnd/100].Image;
   }
 
   private List<Dish> GetList (bool isDrink)
@@ -344,8 +341,7 @@ public class DishWishController: MonoBehaviour
     // the same table or in the same state halves it, sleeping replaces it with a fixed 20 s.
     if ( IsUnwantedInTheSamePlace()&&!IsUnwanted() )
     {
-      float modWaitTime=baseTime/2;
-      ChangeWaitTime(modWaitTime);
+      ChangeWaitTime(baseTime/2);
     }
     else if ( guestController.isSleeping )
     {
@@ -494,7 +490,7 @@ public class DishWishController: MonoBehaviour
   {
     foreach ( Transform child in transform.GetChild(0) )
     {
-      if ( (child.gameObject).name=="Dish" )
+      if ( child.gameObject.name=="Dish" )
       {
         // The replaced sprite is kept once so RestorePrevStatus can put it back; a second call
         // before restoring overwrites it.
@@ -511,7 +507,7 @@ public class DishWishController: MonoBehaviour
     {
       foreach ( Transform child in transform.GetChild(0) )
       {
-        if ( (child.gameObject).name=="Dish" )
+        if ( child.gameObject.name=="Dish" )
         {
           child.gameObject.GetComponent<Image>().sprite=prevStatusSprite;
           break;
@@ -637,7 +633,7 @@ public class DishWishController: MonoBehaviour
       if ( CanDrinkAgain() )
       {
         guestController.CurrentState=GuestController.GuestState.WaitingForOrder;
-        List<Order> orders=QuasimodoController.Instance.GetAllOrders();
+        QuasimodoController.Instance.GetAllOrders();
         Debug.Log(">>>Przyjecie zamowienia drinka");
         drinkController.TakeDrinkOrder(guestController.Order);
         this.DoUpdate=true;
@@ -666,7 +662,7 @@ public class DishWishController: MonoBehaviour
       if ( drinkController!=null&&drinkController.CanOrderBeTaken()&&QuasimodoController.Instance.AddOrder(this.guestController.gameObject,this.guestController.Order) )
       {
         guestController.CurrentState=GuestController.GuestState.WaitingForOrder;
-        List<Order> orders=QuasimodoController.Instance.GetAllOrders();
+        QuasimodoController.Instance.GetAllOrders();
         ChangeMoodToUpper();
         Debug.Log(">>>Przyjecie zamowienia drinka");
         drinkController.TakeDrinkOrder(guestController.Order);

@@ -41,10 +41,10 @@ public class FabrykaJedzeniaController : MonoBehaviour
                     // The upper bound of the int overload of Random.Range is exclusive, so the
                     // last prefab in the list is never picked here; the bomb is expected to be
                     // that last entry.
-                    int foodCntr = UnityEngine.Random.Range(0, foods.Count - 1);
-                    GameObject obj = Instantiate(foods[foodCntr]);
-                    obj.transform.position = new Vector3(XPos(), 1.8f, 0);                    
-                    obj.transform.SetParent(itemsParent.transform);
+                    int foodIndex = UnityEngine.Random.Range(0, foods.Count - 1);
+                    GameObject food = Instantiate(foods[foodIndex]);
+                    food.transform.position = new Vector3(XPos(), 1.8f, 0);                    
+                    food.transform.SetParent(itemsParent.transform);
                     // Five ordinary spawns happen before the counter sends the next one down the
                     // bomb branch.
                     notBombCntr++;
@@ -54,9 +54,9 @@ public class FabrykaJedzeniaController : MonoBehaviour
                     notBombCntr = 0;
                     // The list must contain a prefab whose type is Bomb, or Find returns null and
                     // Instantiate fails.
-                    GameObject obj = Instantiate(foods.Find(x => x.GetComponent<JedzenieController>().TypeOfFoodItem.Equals(JedzenieController.FoodItemType.Bomb)));
-                    obj.transform.position = new Vector3(XPos(), 1.8f, 0);
-                    obj.transform.SetParent(itemsParent.transform);
+                    GameObject bomb = Instantiate(foods.Find(x => x.GetComponent<JedzenieController>().TypeOfFoodItem.Equals(JedzenieController.FoodItemType.Bomb)));
+                    bomb.transform.position = new Vector3(XPos(), 1.8f, 0);
+                    bomb.transform.SetParent(itemsParent.transform);
                 }
                 timeout = 0;
             }

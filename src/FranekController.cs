@@ -222,10 +222,10 @@ public class FranekController : MonoBehaviour
         this.animator.SetBool("WalkingWithDiner", true);
         this.SetCurrentAnimationState(FranekController.AnimationState.WalkingWithDiner);
 
-        FranekMovement m = this.GetComponent<FranekMovement>();
-        if (m != null)
+        FranekMovement movement = this.GetComponent<FranekMovement>();
+        if (movement != null)
         {
-            m.TakeDinerToTable();
+            movement.TakeDinerToTable();
             this.currentAnimation = AnimationState.WalkingWithDiner;
         }
 
@@ -321,9 +321,8 @@ public class FranekController : MonoBehaviour
                 this.Order2.GetComponent<CookingOrderHUDController>().ChangeOrderNumber();
                 this.Order2.gameObject.SetActive(false);
 
-                FranekMovement m = this.GetComponent<FranekMovement>();
-                Order order2 = OrdersQueue[0];
-                m.GoToFireplace(order2.Request.TypeOfContainer);
+                FranekMovement movement = this.GetComponent<FranekMovement>();
+                movement.GoToFireplace(OrdersQueue[0].Request.TypeOfContainer);
 
 
             }
@@ -368,13 +367,13 @@ public class FranekController : MonoBehaviour
     /// </summary>
     public Order GetReadyOrder(ReadyOrderController readyOrderController)
     {
-        Order r = new Order();
+        Order readyOrder = new Order();
         for (int i = 0; i < OrdersReady.Count; i++)
         {
             Order order = OrdersReady[i];
             if (order.Request.TypeOfDish.Equals(readyOrderController.typeOfDish))
             {
-                r = OrdersReady[i];
+                readyOrder = OrdersReady[i];
                 OrdersReady.RemoveAt(i);
 
             }
@@ -391,7 +390,7 @@ public class FranekController : MonoBehaviour
             readyOrderInKitchen1.SetActive(false);
         }
         readyOrderController.OrderToShow.gameObject.SetActive(false);
-        return r;
+        return readyOrder;
     }
 
     /// <summary>
@@ -450,10 +449,9 @@ public class FranekController : MonoBehaviour
             cookingSoundClip = this.cooking2Sound;
 
         }
-        Order a = OrdersQueue[0];
         // Plates always use the third clip, overriding the random pick. The queue must not be
         // empty.
-        if (a.Request.TypeOfContainer.Equals(DishWishController.DishContainer.Plate))
+        if (OrdersQueue[0].Request.TypeOfContainer.Equals(DishWishController.DishContainer.Plate))
         {
             cookingSoundClip = this.cooking3Sound;
         }
@@ -465,8 +463,7 @@ public class FranekController : MonoBehaviour
     /// </summary>
     private void PlayFoodIsReadySound()
     {
-        AudioClip foodIsReadyClip = this.foodIsReadySound;
-        this.audioSource.PlaySound(foodIsReadyClip);
+        this.audioSource.PlaySound(this.foodIsReadySound);
     }
 
     /// <summary>

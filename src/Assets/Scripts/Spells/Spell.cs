@@ -263,10 +263,10 @@ namespace Assets.Scripts.Spells
 
         protected void PlayMagicSound()
         {
-            AudioSource shake = transform.parent.GetComponent<AudioSource>();
-            if (shake != null)
+            AudioSource magicSound = transform.parent.GetComponent<AudioSource>();
+            if (magicSound != null)
             {
-                shake.Play();
+                magicSound.Play();
             }
         }
 
