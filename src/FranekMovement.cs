@@ -50,7 +50,7 @@ public class FranekMovement : MonoBehaviour
     public GameObject Piec;
     private const float minDistanceDefault = 0.35f;
     private const float minDistanceLeave = 0.6f;
-    public float minDistance = 0.35f;
+    public float minDistance = minDistanceDefault;
 
 
     // Use this for initialization
@@ -125,15 +125,15 @@ public class FranekMovement : MonoBehaviour
         // first child. Order2 sits 0.1 to the right of and 0.1 above Order1.
         if (this.CanvasIcons != null)
         {
-            foreach (Transform tnorder in this.CanvasIcons.transform.GetChild(0))
+            foreach (Transform orderIcon in this.CanvasIcons.transform.GetChild(0))
             {
-                if (tnorder.name.Equals(franek.Order1.name))
+                if (orderIcon.name.Equals(franek.Order1.name))
                 {
-                    tnorder.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y + 1f, base.gameObject.transform.position.z);
+                    orderIcon.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, base.gameObject.transform.position.y + 1f, base.gameObject.transform.position.z);
                 }
-                if (tnorder.name.Equals(franek.Order2.name))
+                if (orderIcon.name.Equals(franek.Order2.name))
                 {
-                    tnorder.gameObject.GetComponent<Image>().transform.position = new Vector3(base.gameObject.transform.position.x + 0.1f, base.gameObject.transform.position.y + 1.1f, base.gameObject.transform.position.z);
+                    orderIcon.gameObject.GetComponent<Image>().transform.position = new Vector3(base.gameObject.transform.position.x + 0.1f, base.gameObject.transform.position.y + 1.1f, base.gameObject.transform.position.z);
                 }
             }
         }

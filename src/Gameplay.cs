@@ -407,9 +407,9 @@ public class Gameplay : MonoBehaviour
 
     #region EVENTS
 
-    public void ChangeMoneyLblToShopMode(bool flag)
+    public void ChangeMoneyLblToShopMode(bool isShopMode)
     {
-        shopMode = flag;
+        shopMode = isShopMode;
     }
 
     public void PlayClickSound()

@@ -630,10 +630,10 @@ public class GuestController : MonoBehaviour {
 		AchievementsController.Instance.AddAchievementOccurence("ExpelXUnwantedGuests");
 		soundController.PlayScarySound();
 		// Enables the "scary" image beside the bubble and speeds the guest to 1.2 on the way out.
-		Transform scary2 = dishWish.transform.parent.FindChild("scary");
-		if (scary2 != null)
+		Transform scaryIcon = dishWish.transform.parent.FindChild("scary");
+		if (scaryIcon != null)
 		{
-			scary2.GetComponent<Image>().enabled = true;
+			scaryIcon.GetComponent<Image>().enabled = true;
 		}
 		guestMovement.ChangeSpeed(1.2f);
 		dishWish.gameObject.SetActive(false);
@@ -643,10 +643,10 @@ public class GuestController : MonoBehaviour {
 	public void ScaryStandingUnwantedGuest() {
 		AchievementsController.Instance.AddAchievementOccurence("ExpelXUnwantedGuests");
 		soundController.PlayScarySound();
-		Transform scary2 = dishWish.transform.parent.FindChild("scary");
-		if (scary2 != null)
+		Transform scaryIcon = dishWish.transform.parent.FindChild("scary");
+		if (scaryIcon != null)
 		{
-			scary2.GetComponent<Image>().enabled = true;
+			scaryIcon.GetComponent<Image>().enabled = true;
 		}
 		dishWish.gameObject.SetActive(false);
 		animator.SetTrigger("ScaryFromQueque");

@@ -154,12 +154,12 @@ public class GuestQueue : MonoBehaviour
         // when one guest remains, and it goes to slot 0.
         if (GuestsInLine.Count > 0 && GuestsInLine.Count < guestWaitingPositions.Length)
         {
-            var speed = 0.1f;
+            var minDist = 0.1f;
             if (Application.loadedLevelName.Equals("Level4"))
             {
-                speed = 0.1f;
+                minDist = 0.1f;
             }
-            GuestsInLine[0].GetComponent<GuestMovement>().MoveForward(guestWaitingPositions[GuestsInLine.Count - 1], speed);
+            GuestsInLine[0].GetComponent<GuestMovement>().MoveForward(guestWaitingPositions[GuestsInLine.Count - 1], minDist);
         }
     }
 
@@ -188,9 +188,9 @@ public class GuestQueue : MonoBehaviour
     /// </summary>
     public void ScareUnwantedGuests()
     {
-        var guestsOnScene = GuestsOnScene.Count;
+        var guestCount = GuestsOnScene.Count;
 
-        for (int i = 0; i < guestsOnScene; i++)
+        for (int i = 0; i < guestCount; i++)
         {
             var guest = GuestsOnScene[i];
             var guestController = guest.gameObject.GetComponent<GuestController>();
@@ -245,8 +245,7 @@ public class GuestQueue : MonoBehaviour
         {
             previousTimeGuestAppears = totalTime;
             previousGuest = guest.Guest.ToString();
-            GameObject guestGameObject;
-            guestGameObject = Instantiate(guest.Guest);
+            GameObject guestGameObject = Instantiate(guest.Guest);
             guestGameObject.transform.position = ReferenceController.Instance.SpawnPoint.transform.position;
             guestGameObject.GetComponent<GuestMovement>()._goingTo = guestWaitingPositions[GuestsInLine.Count].GetComponent<MarkerPointController>().Order;
 
@@ -297,8 +296,7 @@ public class GuestQueue : MonoBehaviour
         {
             previousTimeGuestAppears = totalTime;
             previousGuest = guest.Guest.ToString();
-            GameObject guestGameObject;
-            guestGameObject = Instantiate(guest.Guest);
+            GameObject guestGameObject = Instantiate(guest.Guest);
             guestGameObject.transform.position = ReferenceController.Instance.SpawnPoint.transform.position;
             guestGameObject.GetComponent<GuestMovement>()._goingTo = guestWaitingPositions[GuestsInLine.Count].GetComponent<MarkerPointController>().Order;
 

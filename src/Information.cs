@@ -10,10 +10,10 @@ public class Information
 
         bf.Serialize(ms, data);
 
-        string encrypted = System.Convert.ToBase64String(ms.ToArray());
+        string serialized = System.Convert.ToBase64String(ms.ToArray());
         string key = Secure.HashKey(name);
 
-        string encryptedVal = Secure.EncryptValue(encrypted);
+        string encryptedVal = Secure.EncryptValue(serialized);
 
         SaveLoad.Save(key, encryptedVal);
     }
@@ -22,14 +22,14 @@ public class Information
     {
         try
         {
-            string decryptedData = SaveLoad.Load(Secure.HashKey(name));
+            string storedValue = SaveLoad.Load(Secure.HashKey(name));
 
-            if (decryptedData.Equals(string.Empty) || decryptedData == null)
+            if (storedValue.Equals(string.Empty) || storedValue == null)
                 return null;
 
-            string decryptKey = Secure.DecryptValue(decryptedData);
+            string serialized = Secure.DecryptValue(storedValue);
 
-            byte[] data = System.Convert.FromBase64String(decryptKey);
+            byte[] data = System.Convert.FromBase64String(serialized);
             BinaryFormatter bf = new BinaryFormatter();
             MemoryStream ms = new MemoryStream(data);
 
