@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public static partial class Scenes
 {
     /// <summary>Between two scenes: LoadLevel hands the level kept by the LevelProvider to the LevelManager.</summary>

@@ -100,8 +100,7 @@ public static partial class Scenes
         rat.AddComponent<AudioSource>();
         var controller = new RuntimeAnimatorController { name = "Rat" };
         controller.State("Idle", 1f).On("onClick", "Walk").loop = true;
-        AnimatorState walk = controller.State("Walk", 0.5f).Event(0.25f, "PlayFootstepSound").On("idle", "Idle");
-        walk.loop = true;
+        controller.State("Walk", 0.5f).Event(0.25f, "PlayFootstepSound").On("idle", "Idle").loop = true;
         rat.AddComponent<Animator>().runtimeAnimatorController = controller;
         Rat_Minigame minigame = rat.AddComponent<Rat_Minigame>();
         minigame.outPosition = SceneKit.Object("RatOut", null, new Vector3(12, 0, -3)).transform;

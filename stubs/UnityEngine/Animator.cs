@@ -1,7 +1,6 @@
 // Stand-in for Unity's Animator: runs the states of a controller that the scene gives it
 // (lengths, transitions on triggers, bools and exit time), calls the StateMachineBehaviours
 // and fires the states' animation events on the Animator's object. Also the legacy Animation.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -73,8 +72,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string name;
-        public float length { get; internal set; }
-        public float normalizedTime { get; internal set; }
 
         public bool IsName(string stateName)
         {
@@ -122,7 +119,7 @@ namespace UnityEngine
 
         private AnimatorStateInfo Info
         {
-            get { return new AnimatorStateInfo { name = current.name, length = current.length, normalizedTime = current.length > 0 ? timeInState / current.length : 1f }; }
+            get { return new AnimatorStateInfo { name = current.name }; }
         }
 
         internal void Tick()

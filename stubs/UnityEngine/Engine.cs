@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 [assembly: InternalsVisibleTo("Tests")]
 
@@ -25,7 +24,6 @@ namespace UnityEngine
         private static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
         private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         private static int suspended;
-        private static int order;
         private static string pendingScene;
         private static int pendingFrame;
         private static AsyncOperation pendingOperation;
@@ -81,7 +79,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            go.order = order++;
             objects.Add(go);
         }
 

@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         public Material material;
         public Material sharedMaterial { get { return material; } }
-        public bool enabled = true;
     }
 
     public class MeshRenderer : Renderer
@@ -94,7 +93,6 @@ namespace UnityEngine
         }
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
         public void Simulate(float t, bool withChildren, bool restart) { }
     }
 

@@ -98,14 +98,9 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool dontDestroy;
         internal bool isPrefab;
-        internal int order;
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -184,11 +179,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return transform.FindInChildren<T>();
-        }
-
-        public bool CompareTag(string other)
-        {
-            return tag == other;
         }
 
         public static GameObject Find(string path)
@@ -298,11 +288,6 @@ namespace UnityEngine
         {
             get { return parentTransform; }
             set { SetParent(value); }
-        }
-
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
         }
 
         public Vector3 position

@@ -23,7 +23,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct Bounds
@@ -97,7 +96,6 @@ namespace UnityEngine
         public float radius = 0.5f;
         public float height = 2f;
         public bool detectCollisions = true;
-        public bool isGrounded { get { return true; } }
         internal override Vector3 Extents { get { return new Vector3(radius, height / 2f, radius); } }
 
         public void Move(Vector3 motion)
@@ -144,11 +142,6 @@ namespace UnityEngine
     {
         private static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
-        public int value;
-
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-
         /// <summary>Names a user layer as the project's tag and layer settings do.</summary>
         public static void SetLayerName(int layer, string layerName)
         {
@@ -187,8 +180,7 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            Quaternion r = transform.rotation;
-            return transform.position + r * new Vector3((p.x - ScreenWidth / 2) * UnitsPerPixel, (p.y - ScreenHeight / 2) * UnitsPerPixel, p.z);
+            return transform.position + transform.rotation * new Vector3((p.x - ScreenWidth / 2) * UnitsPerPixel, (p.y - ScreenHeight / 2) * UnitsPerPixel, p.z);
         }
 
         public Ray ScreenPointToRay(Vector3 p)
